@@ -1,0 +1,15 @@
+using PLM_CAD.Core.Web.Models.Json.v1;
+using System.Collections.Generic;
+
+namespace PLM_CAD_SWX.Api.Models.Json.v1.DocumentResponse.DocumentResponse
+{
+    public class DocumentResponse : IRootObject
+    {
+        public bool success { get; set; }
+        public List<Error> errors { get; set; }
+        /// <summary>
+        /// Data is a single string.
+        /// </summary>
+        public string data { get; set; }
+    }
+}

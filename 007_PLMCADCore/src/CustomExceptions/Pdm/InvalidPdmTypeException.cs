@@ -1,0 +1,11 @@
+using System;
+
+namespace PLM_CAD.Core.CustomExceptions.Pdm
+{
+  public class InvalidPdmTypeException : Exception
+  {
+    public InvalidPdmTypeException(string message) : base(message)
+    {
+    }
+  }
+}

@@ -1,0 +1,19 @@
+using Prism.Mvvm;
+
+namespace PLM_CAD.Core.ViewModels
+{
+    /// <summary>
+    /// Bindable view model with no state of its own.
+    /// </summary>
+    public class EmptySearchResultsViewModel : BindableBase
+    {
+        #region Constructor(s)
+
+        public EmptySearchResultsViewModel()
+        {
+
+        }
+
+        #endregion
+    }
+}
