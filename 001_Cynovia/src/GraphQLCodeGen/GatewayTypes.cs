@@ -9,7 +9,7 @@ namespace GraphQLCodeGen
 	/// explicitly, and a null field in the response leaves its property unset. Input classes build
 	/// their request objects through GetInputObject.
 	/// </summary>
-	public class GatewayTypes
+	namespace GatewayTypes
 	{
 		/// <summary>
 		/// Root of a query response. A field is filled only when the request selected it.

@@ -9,7 +9,7 @@ using Newtonsoft.Json.Converters;
 
 namespace GraphQLCodeGen
 {
-	public partial class Types
+	namespace Types
 	{
 		/// <summary>
 		///  A type for use in the 'orderBy' field to sort ChangeOrders by the chosen key and direction.

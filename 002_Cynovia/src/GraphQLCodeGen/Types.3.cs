@@ -11,7 +11,7 @@ using System.ComponentModel.DataAnnotations;
 
 namespace GraphQLCodeGen
 {
-    public partial class Types
+    namespace Types
     {
         public partial class ComponentRevision
         {

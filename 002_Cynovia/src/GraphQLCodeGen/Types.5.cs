@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace GraphQLCodeGen
 {
-  public partial class Types
+  namespace Types
   {
     public partial class Image {
       /// <summary>

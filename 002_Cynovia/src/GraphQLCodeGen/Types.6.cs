@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 
 namespace GraphQLCodeGen
 {
-    public partial class Types
+    namespace Types
     {
         public partial class PdmStaffMutation
         {

@@ -6,7 +6,7 @@ using Newtonsoft.Json.Linq;
 
 namespace GraphQLCodeGen
 {
-    public partial class Types
+    namespace Types
     {
 
         public partial class Quote

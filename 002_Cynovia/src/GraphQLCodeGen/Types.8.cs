@@ -7,7 +7,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
 
 namespace GraphQLCodeGen {
-  public partial class Types {
+  namespace Types {
     public enum AltiumStatus {
       DRAFT, OBSOLETE, PRODUCTION, PROTOTYPE
     }

@@ -8,9 +8,8 @@ using System.Reflection;
 
 namespace GraphQLCodeGen
 {
-	public partial class Types
+	namespace Types
 	{
-        public Types() {}
         
         public class AdditionalPayloadForNotifications
         {

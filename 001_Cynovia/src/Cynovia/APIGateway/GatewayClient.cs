@@ -13,6 +13,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
+using MutationFactory = Cynovia.APIGateway.Factories.MutationFactory;
+using QueryFactory = Cynovia.APIGateway.Factories.QueryFactory;
+using RequestType = Cynovia.APIGateway.Factories.RequestType;
 
 namespace Cynovia.APIGateway
 {
