@@ -1116,8 +1116,7 @@ namespace GraphQLCodeGen
 		}
 
 		/// <summary>
-		/// Values are fixed numbers. Without a string converter on a property that uses this enum,
-		/// the number is what gets written.
+		/// Values are fixed numbers, but the gateway client's serializer writes the member name.
 		/// </summary>
 		public enum ComponentVendorEnum
 		{

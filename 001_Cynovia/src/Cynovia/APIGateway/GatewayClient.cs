@@ -92,7 +92,8 @@ namespace Cynovia.APIGateway
             {
                 TypeNameHandling = Newtonsoft.Json.TypeNameHandling.None,
                 MissingMemberHandling = Newtonsoft.Json.MissingMemberHandling.Ignore,
-                NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore
+                NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore,
+                Converters = { new Newtonsoft.Json.Converters.StringEnumConverter() }
             };
 
             _graphQLClient = new GraphQLHttpClient(

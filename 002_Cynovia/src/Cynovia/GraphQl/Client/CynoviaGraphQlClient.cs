@@ -456,6 +456,7 @@ namespace Cynovia.GraphQl.Client
                 };
 
                 JSONSettings.Converters.Add(new PdmActorConverter());
+                JSONSettings.Converters.Add(new Newtonsoft.Json.Converters.StringEnumConverter());
 
                 var options = new GraphQLHttpClientOptions
                 {

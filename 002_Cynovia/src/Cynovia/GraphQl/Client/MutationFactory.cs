@@ -152,11 +152,11 @@ namespace Cynovia.GraphQl.Client
                 {
                     input = new
                     {
-                        type = (pdmAction == PdmAction.CHECKOUT) ? "CHECKOUT" : "CHECKIN",
+                        action = (pdmAction == PdmAction.CHECKOUT) ? "CHECKOUT" : "CHECKIN",
                         adminOverride = isAdminOverride,
                         filePaths = filePaths,
                         ids = ids,
-                        actionLibraryTarget = "PLM"
+                        idType = "PLM"
                     }
                 }
             };
@@ -218,11 +218,11 @@ namespace Cynovia.GraphQl.Client
                 {
                     input = new
                     {
-                        type = (pdmAction == PdmAction.CHECKOUT) ? "CHECKOUT" : "CHECKIN",
+                        action = (pdmAction == PdmAction.CHECKOUT) ? "CHECKOUT" : "CHECKIN",
                         adminOverride = isAdminOverride,
                         filePaths = filePaths.ToList(),
                         ids = ids.ToList(),
-                        actionLibraryTarget = "PLM"
+                        idType = "PLM"
                     }
                 }
             };
