@@ -12,6 +12,8 @@ namespace Cynovia.MixPanel.Client.Messages
         [Description("Two Variable")]
         TwoVariable,
         [Description("Free Form")]
-        FreeForm
+        FreeForm,
+        [Description("Existing CPN")]
+        ExistingCpn
     }
 }

@@ -29,7 +29,7 @@ namespace PLM_CAD.Core.ClientExtension
       {
         try
         {
-          ImagesResponse response = await Client.ConsumeEndPointAsync<ImagesResponse>(EndPoints_e.add_image, null, path, null);
+          ImagesResponse response = await Client.ConsumeEndPointAsync<ImagesResponse>(EndPoints_e.v1Images, null, path, null);
 
           if (response != null && response.success)
           {
@@ -59,7 +59,7 @@ namespace PLM_CAD.Core.ClientExtension
       {
         try
         {
-          DocumentResponse response = await Client.ConsumeEndPointAsync<DocumentResponse>(EndPoints_e.add_document, null, path, null);
+          DocumentResponse response = await Client.ConsumeEndPointAsync<DocumentResponse>(EndPoints_e.v1Documents, null, path, null);
 
           if (response != null && response.success)
           {
@@ -81,12 +81,12 @@ namespace PLM_CAD.Core.ClientExtension
     /// </summary>
     public static void CreateAnalytics(this IPlmApiClient client, Analytics analytics)
     {
-      if (client.Status != Status_e.CONNECTED)
+      if (client.Status != Status_e.Connected)
       {
         throw new ClientNotConnectedException("Client not connected.");
       }
 
-      client.ConsumeAnalyticsEndPoint(EndPoints_e.analysis_batch,
+      client.ConsumeAnalyticsEndPoint(EndPoints_e.v1CreateAnalytics,
         analytics.JsonObject());
 
     }

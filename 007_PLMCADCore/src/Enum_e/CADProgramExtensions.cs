@@ -13,11 +13,11 @@ namespace PLM_CAD.Core.Enum_e
       switch (cadProgram)
       {
         case CADProgram.Solidworks:
-          return ComponentVendor.SOLIDWORKS;
+          return ComponentVendor.SWX;
         case CADProgram.NX:
-          return ComponentVendor.UG_NX;
+          return ComponentVendor.NX;
         case CADProgram.SolidworksPdm:
-          return ComponentVendor.SOLIDWORKS_PDM;
+          return ComponentVendor.SWX_PDM;
         default:
           // Only Solidworks, NX and SolidworksPdm are mapped. CADProgram.None throws.
           throw new NotImplementedException();
@@ -28,14 +28,14 @@ namespace PLM_CAD.Core.Enum_e
     {
       switch (cadProgram)
       {
-        case ComponentVendor.SOLIDWORKS:
-        // The combined vendor maps to Solidworks, so converting back does not return the original
+        case ComponentVendor.SWX:
+        // SWX_CAD maps to Solidworks too, so converting back does not return the original
         // vendor.
-        case ComponentVendor.UG_NX_SOLIDWORKS:
+        case ComponentVendor.SWX_CAD:
           return CADProgram.Solidworks;
-        case ComponentVendor.SOLIDWORKS_PDM:
+        case ComponentVendor.SWX_PDM:
           return CADProgram.SolidworksPdm;
-        case ComponentVendor.UG_NX:
+        case ComponentVendor.NX:
           return CADProgram.NX;
       }
 

@@ -1,6 +1,7 @@
     namespace PLM_CAD.Core.Enum_e
     {
         using System.ComponentModel;
+        using PLM_CAD.Core.Infrastructure.Extensions;
 
         /// <summary>
         /// General categories enumerator.

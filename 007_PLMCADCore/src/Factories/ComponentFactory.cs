@@ -1,4 +1,3 @@
-using PLM_CAD.Core.Internal;
 using PLM_CAD.Core.Models.Components;
 using Unity;
 using Prism.Mvvm;

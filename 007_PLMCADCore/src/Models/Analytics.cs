@@ -1,4 +1,3 @@
-using PLM_CAD.Core.Views.Ribbon;
 using System.Windows;
 using Unity;
 

@@ -4,6 +4,7 @@
         using System.Collections.ObjectModel;
         using System.ComponentModel;
         using PLM_CAD.Core.Models.Components;
+        using IComponent = PLM_CAD.Core.Models.Components.IComponent;
 
         /// <summary>
         /// Interface for creating popup controllers.

@@ -1,5 +1,6 @@
 using GraphQLCodeGen.Types;
 using PLM_CAD.Core.Models.Components;
+using Component = GraphQLCodeGen.Types.Component;
 
 namespace PLM_CAD.Core.Repositories
 {

@@ -158,7 +158,7 @@ namespace PLM_CAD_SWX.Models.Documents
             object rObj = SolidworksApp.GetPreviewBitmap(Document.LocalPath, configName);
             if (rObj != null)
             {
-                BitmapImage bitmap = (PictureHelper.Convert(rObj) as System.Drawing.Bitmap).ToBitmapImage();
+                BitmapImage bitmap = PictureHelper.ToBitmapImage(PictureHelper.Convert(rObj) as System.Drawing.Bitmap);
                 // A fixed temp name is reused on every call, so concurrent calls would overwrite
                 // each other's file.
                 var tempPath = Path.Combine(Path.GetTempPath(), "image.jpg");

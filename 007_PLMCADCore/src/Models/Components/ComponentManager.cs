@@ -1,6 +1,5 @@
 using PLM_CAD.Core.Events;
 using PLM_CAD.Core.Models.Settings;
-using PLM_CAD.Core.Models.Windows;
 using PLM_CAD.Core.Repositories;
 using Prism.Events;
 using Prism.Mvvm;

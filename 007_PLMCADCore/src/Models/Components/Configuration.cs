@@ -320,7 +320,7 @@ namespace PLM_CAD.Core.Models.Components
                 {
                     Logger.Info($"Updating Name in Cynovia for {Metadata.ID} to {Metadata.Name}");
                     // Only the name is set in this update input.
-                    var response = await GatewayClient.UpdateComponentName(id: this.Metadata.ID, input: new GraphQLCodeGen.GatewayTypes.UpdateComponentInput { name = this.Metadata.Name });
+                    var response = await GatewayClient.UpdateComponentName(id: this.Metadata.ID, component: new GraphQLCodeGen.GatewayTypes.UpdateComponentInput { name = this.Metadata.Name });
                     // Errors are logged and not rethrown. The local name stays as set even when
                     // the service rejects it.
                     if (response != null && response.Errors != null && response.Errors.Any())
@@ -432,7 +432,7 @@ namespace PLM_CAD.Core.Models.Components
             if (ApplicationSettings.CADProgram == CADProgram.Solidworks || ApplicationSettings.CADProgram == CADProgram.SolidworksPdm)
             {
                 // Any of the three SolidWorks vendor entries is enough to keep the link.
-                isLinked = isLinked && (component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SOLIDWORKS) || component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SOLIDWORKSPDM) || component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SOLIDWORKSVAULT));
+                isLinked = isLinked && (component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SWX) || component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SWX_PDM) || component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SWX_CAD));
             }
             else if (ApplicationSettings.CADProgram == CADProgram.NX)
             {
@@ -455,7 +455,7 @@ namespace PLM_CAD.Core.Models.Components
             // comparison alone decides.
             if (ApplicationSettings.CADProgram == CADProgram.Solidworks || ApplicationSettings.CADProgram == CADProgram.SolidworksPdm)
             {
-                isLinked = isLinked && (component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SOLIDWORKS) || component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SOLIDWORKSPDM) || component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SOLIDWORKSVAULT));
+                isLinked = isLinked && (component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SWX) || component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SWX_PDM) || component.vendorInfo.currentVendors.Contains(GraphQLCodeGen.Types.ComponentVendor.SWX_CAD));
             }
             else if (ApplicationSettings.CADProgram == CADProgram.NX)
             {

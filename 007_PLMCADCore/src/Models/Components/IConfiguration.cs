@@ -127,7 +127,7 @@
             /// Converts a IConfiguration to a GraphQL Types.Component.
             /// </summary>
             /// <returns>The <see cref="Component"/>.</returns>
-            Component ToGraphQLComponent();
+            GraphQLCodeGen.Types.Component ToGraphQLComponent();
 
             /// <summary>
             /// Sends the current name to Cynovia.
@@ -160,7 +160,7 @@
             /// <param name="isLinked">IsLinked attribute.</param>
             /// <param name="component">Component object.</param>
             /// <returns>If we need to update Cynovia attributes.</returns>
-            bool CheckVendorIsStillLinked(bool isLinked, Component component);
+            bool CheckVendorIsStillLinked(bool isLinked, GraphQLCodeGen.Types.Component component);
 
             /// <summary>
             /// Handle legacy component name updates and potential conflicts in renaming.
@@ -173,7 +173,7 @@
             /// </summary>
             /// <param name="component">IComponent.</param>
             /// <returns>True if IsLinked flipped, false otherwise.</returns>
-            bool CheckIsLinkedLogic(Component component);
+            bool CheckIsLinkedLogic(GraphQLCodeGen.Types.Component component);
 
             /// <summary>
             /// Rename file to cpn if enabled.

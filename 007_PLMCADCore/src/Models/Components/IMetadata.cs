@@ -10,6 +10,8 @@
         using PLM_CAD.Core.Models.Settings;
         using PLM_CAD.Core.Models.Suppliers;
         using Component = GraphQLCodeGen.Types.Component;
+        using Status = PLM_CAD.Core.Enum_e.Status;
+        using Manufacturer = PLM_CAD.Core.Models.Suppliers.Manufacturer;
 
         /// <summary>
         /// Card metadata for one configuration, linking CAD custom properties with the PLM
@@ -497,7 +499,7 @@
             /// </summary>
             /// <param name="graphQlComponent">Component object.</param>
             /// <returns>Task to await.</returns>
-            System.Threading.Tasks.Task Update(Component graphQlComponent);
+            System.Threading.Tasks.Task Update(GraphQLCodeGen.Types.Component graphQlComponent);
             /// <summary>
             /// Updates from the output of a gateway create call.
             /// </summary>
@@ -512,6 +514,6 @@
             /// </summary>
             /// <param name="graphQlComponent">GraphQL component object.</param>
             /// <returns>Task to await.</returns>
-            System.Threading.Tasks.Task UpdateCachedPropertiesOnly(Component graphQlComponent);
+            System.Threading.Tasks.Task UpdateCachedPropertiesOnly(GraphQLCodeGen.Types.Component graphQlComponent);
         }
     }

@@ -19,6 +19,8 @@ using NLog.Time;
 using PLM_CAD.Core.Models.CustomProperties;
 using PLM_CAD.Core.Models.Settings;
 using PLM_CAD.Core.Models.User;
+using Status = PLM_CAD.Core.Enum_e.Status;
+using Manufacturer = PLM_CAD.Core.Models.Suppliers.Manufacturer;
 
 namespace PLM_CAD.Core.Models.Components
 {
@@ -902,7 +904,7 @@ namespace PLM_CAD.Core.Models.Components
             }
         }
 
-        public async Task UpdateCachedPropertiesOnly(Component graphQlComponent)
+        public async Task UpdateCachedPropertiesOnly(GraphQLCodeGen.Types.Component graphQlComponent)
         {
             // A null component is rejected before any property is touched.
             graphQlComponent = graphQlComponent ?? throw new ArgumentNullException(nameof(graphQlComponent));
@@ -1000,7 +1002,7 @@ namespace PLM_CAD.Core.Models.Components
         ///     Updates the metadata object with Component Graph Object and writes the custom properties to the file.
         /// </summary>
         /// <param name="graphQlComponent"></param>
-        public async Task Update(Component graphQlComponent)
+        public async Task Update(GraphQLCodeGen.Types.Component graphQlComponent)
         {
             graphQlComponent = graphQlComponent ?? throw new ArgumentNullException(nameof(graphQlComponent));
 

@@ -156,9 +156,10 @@ namespace PLM_CAD.Core.Models.CustomProperties
         /// </summary>
         private CustomPropertyField? GetCustomPropertyFieldByDefaultName(string propertyName)
         {
-            // Each field accepts its built-in name in lower case along with a short or prefixed
-            // alias; a new field needs a case here as well as a name in GetDefaultPropertyName.
-            switch (propertyName.ToLowerInvariant())
+            // Each field accepts its built-in name in lower case with "cynovia" dropped, along with
+            // a short or prefixed alias; a new field needs a case here as well as a name in
+            // GetDefaultPropertyName.
+            switch (propertyName.ToLowerInvariant().Replace("cynovia", string.Empty))
             {
                 case "changetext":
                     return CustomPropertyField.ChangeText;
@@ -194,6 +195,8 @@ namespace PLM_CAD.Core.Models.CustomProperties
                 case "duroeco#":
                 case "eco#":
                     return CustomPropertyField.EcoNumber;
+                case "eco approvers":
+                    return CustomPropertyField.EcoApprovers;
                 case "eid":
                 case "duroeid":
                     return CustomPropertyField.Eid;

@@ -304,7 +304,7 @@ namespace PLM_CAD.Core.Models.CynoviaPdm
             List<string> paths = configurations.Select(d =>
                 this.GetRelativePath(d.Document.LocalPath).Replace("\\", "/")).ToList();
 
-            var response = await GraphQlClient.CheckInOrOutFiles(PdmAction.CheckOut, plmIds, paths, false);
+            var response = await GraphQlClient.CheckInOrOutFiles(PdmAction.CHECKOUT, plmIds, paths, false);
 
             // Any non-null Errors collection is treated as failure, even an empty one.
             if (response.Errors != null ||

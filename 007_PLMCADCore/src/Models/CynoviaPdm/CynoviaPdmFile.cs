@@ -91,8 +91,8 @@ namespace PLM_CAD.Core.Models.CynoviaPdm
             // Only an id is known here, so a minimal user is built to compare against the current
             // user.
             var lockowner = lockOwnerId is null ? null : new GraphQLCodeGen.Types.User { id = lockOwnerId };
-            // Zero permissions never equal Update, so an unlocked file always resolves to
-            // CheckedIn here.
+            // Zero permissions are READ_ONLY, so an unlocked file always resolves to ReadOnly
+            // here.
             var pdmState = GetPdmState(user, lockowner, 0);
             PdmState = pdmState;
 
@@ -160,8 +160,8 @@ namespace PLM_CAD.Core.Models.CynoviaPdm
         }
 
         /// <summary>
-        /// A lock held by another user is Locked, by the current user CheckedOut; otherwise Update
-        /// permission gives ReadOnly and anything else CheckedIn.
+        /// A lock held by another user is Locked, by the current user CheckedOut; otherwise READ_ONLY
+        /// check-in permission gives ReadOnly and anything else CheckedIn.
         /// </summary>
         private static ComponentPdmState GetPdmState(IUser currentUser, GraphQLCodeGen.Types.PdmActor lockOwner, PdmPermissions pdmPermissions)
         {
@@ -173,7 +173,7 @@ namespace PLM_CAD.Core.Models.CynoviaPdm
                 return ComponentPdmState.CheckedOut;
             }
 
-            if (pdmPermissions != PdmPermissions.Update)
+            if (pdmPermissions != PdmPermissions.READ_ONLY)
             {
                 return ComponentPdmState.CheckedIn;
             }

@@ -1,14 +1,12 @@
 using Cynovia.GraphQl.Client;
 using GraphQL;
 using GraphQLCodeGen.Types;
-using PLM_CAD.Commands.Pdm;
 using PLM_CAD.Core.Enums;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.Pdm;
 using PLM_CAD.Core.Models.Settings;
 using PLM_CAD.Core.Repositories;
 using PLM_CAD.Core.Models.User;
-using PLM_CAD.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,7 +53,7 @@ namespace PLM_CAD.Core.Models.CynoviaPdm
             // The vault expects forward slashes, e.g. C:\v\a.sldprt becomes C:/v/a.sldprt.
             var paths = configs.Select(c => c.Document.LocalPath.Replace(@"\", "/")).ToList();
 
-            var results = await GraphQlClient.CheckInOrOutFiles(PdmAction.CheckIn, ids, paths, isPdmAdminCheckIn);
+            var results = await GraphQlClient.CheckInOrOutFiles(PdmAction.CHECKIN, ids, paths, isPdmAdminCheckIn);
 
             // Any error, or a response missing the action result, aborts before local files
             // change, so read-only flags stay as they were.
@@ -77,7 +75,7 @@ namespace PLM_CAD.Core.Models.CynoviaPdm
             var ids = configs.Select(c => c.Metadata.ID).ToList();
             var paths = configs.Select(c => c.Document.LocalPath.Replace(@"\", "/")).ToList();
 
-            var results = await GraphQlClient.CheckInOrOutFiles(PdmAction.CheckOut, ids, paths, false);
+            var results = await GraphQlClient.CheckInOrOutFiles(PdmAction.CHECKOUT, ids, paths, false);
 
             if (results.Errors != null || results?.Data?.cad?.pdm?.performComponentAction is null) 
             {

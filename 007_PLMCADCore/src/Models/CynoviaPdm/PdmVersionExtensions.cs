@@ -17,16 +17,16 @@ namespace PLM_CAD.Core.Models.CynoviaPdm
         {
             switch (pdmType)
             {                
-                case PdmType.none:
+                case PdmType.NONE:
                     Logger.Info("No PDM Detected");
                     return PdmVersion.None;
-                case PdmType.pdm:
+                case PdmType.CYNOVIA_PDM:
                     Logger.Info("PDM One Detected");
                     return PdmVersion.CynoviaPdm;
-                case PdmType.solidWorksPdm:
+                case PdmType.SOLIDWORKS_PDM:
                     Logger.Info("Solidworks PDM Detected");
                     return PdmVersion.SolidworksPdm;
-                case PdmType.pdmHosted:
+                case PdmType.CYNOVIA_HOSTED_PDM:
                     Logger.Info("Cynovia Hosted PDM One Detected");
                     return PdmVersion.CynoviaHostedPdm;
                 default:

@@ -1,6 +1,5 @@
 using CommonServiceLocator;
 using Cynovia.APIGateway;
-using Cynovia.APIGateway.Client;
 using Cynovia.GraphQl.Client;
 using Cynovia.MixPanel.Client;
 using Cynovia.PlmApi.Client;
@@ -45,10 +44,10 @@ namespace PLM_CAD.Core.Models.Modules
         {
             containerRegistry.RegisterSingleton<IFileSystem, FileSystem>();
             containerRegistry.RegisterSingleton<ICynoviaGraphQlClient, CynoviaGraphQlClient>();
-            containerRegistry.RegisterSingleton<IUser, User>();
+            containerRegistry.RegisterSingleton<IUser, User.User>();
             containerRegistry.RegisterSingleton<IUserSettings, UserSettings>();
-            containerRegistry.RegisterSingleton<ICompany, Company>();
-            containerRegistry.RegisterSingleton<ICompanySettings, CompanySettings>();
+            containerRegistry.RegisterSingleton<ICompany, User.Company>();
+            containerRegistry.RegisterSingleton<ICompanySettings, Settings.CompanySettings>();
             containerRegistry.RegisterSingleton<IPartActionManager, PartActionManager>();
             containerRegistry.RegisterSingleton<IFileManager, FileManager>();
             containerRegistry.RegisterSingleton<ILocalCacheManager, LocalCacheManager>();

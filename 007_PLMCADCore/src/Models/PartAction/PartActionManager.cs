@@ -1,5 +1,4 @@
 using Cynovia.APIGateway;
-using Cynovia.APIGateway.Client;
 using Cynovia.GraphQl.Client;
 using Cynovia.MixPanel.Client;
 using Cynovia.MixPanel.Client.Messages;
@@ -45,12 +44,12 @@ namespace PLM_CAD.Core.Models.PartAction
         public IMixPanelClient MixPanelClient { get; }
         public ICynoviaGraphQlClient GraphQlClient { get; }
 
-        public Logger Logger { get; }
+        public NLog.Logger Logger { get; }
 
         /// <summary>
         /// get's new cpn from the cpn microservice
         /// </summary>
-        public async Task PullPartNumber(IConfiguration config, Category category)
+        public async Task PullPartNumber(IConfiguration config, Components.Category category)
         {
             try
             {

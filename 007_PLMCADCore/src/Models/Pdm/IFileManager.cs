@@ -11,19 +11,19 @@
             /// <summary>
             /// Uploads the files in parallel.
             /// </summary>
-            /// <param name="fileInfos">The file paths and plm ids collection.</param>
+            /// <param name="fileInfos">The local file paths and their upload URLs.</param>
             /// <returns>
             /// Task of uploading the files.
             /// </returns>
-            Task UploadFilesParallel(List<(string FilePath, string PlmId)> fileInfos);
+            Task UploadFilesParallel(List<(string SourcePath, string UploadUrl)> fileInfos);
 
             /// <summary>
             /// Downloads the files in parallel.
             /// </summary>
-            /// <param name="fileInfos">The file paths and plm ids collection.</param>
+            /// <param name="fileInfos">The local file paths and the URLs to download them from.</param>
             /// <returns>
             /// Task of downloading the files.
             /// </returns>
-            Task DownloadFilesParallel(List<(string FilePath, string PlmId)> fileInfos);
+            Task DownloadFilesParallel(List<(string SourcePath, string DestinationPath)> fileInfos);
         }
     }

@@ -1,5 +1,6 @@
 using GraphQLCodeGen.Types;
 using PLM_CAD.Core.Models.Components;
+using Category = PLM_CAD.Core.Models.Components.Category;
 using PLM_CAD.Core.ViewModels.ManagePartsModal;
 using System.Collections.Generic;
 using System.Threading.Tasks;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using GraphQLCodeGen.Types;
 using PLM_CAD.Core.Models.Components;
+using Component = GraphQLCodeGen.Types.Component;
 
 namespace PLM_CAD.Core.Models.Release
 {

@@ -1,6 +1,5 @@
 using Cynovia.GraphQl.Client;
 using PLM_CAD.Core.Models.Settings;
-using UserRoles = PLM_CAD.Core.SharedNames.UserRoles;
 
 namespace PLM_CAD.Core.Models.User
 {
@@ -33,7 +32,7 @@ namespace PLM_CAD.Core.Models.User
 
 
             // True only when the PDM role is Admin; a missing cad or pdm entry gives false.
-            this.IsPdmAdmin = user?.cad?.pdm?.role is GraphQLCodeGen.Types.PdmUserRole.Admin;
+            this.IsPdmAdmin = user?.cad?.pdm?.role is GraphQLCodeGen.Types.PdmUserRole.ADMIN;
 
             // Runs last, after the profile fields are set.
             this.Settings.Initialize(user);

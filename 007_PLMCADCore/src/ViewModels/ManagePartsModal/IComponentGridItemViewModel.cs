@@ -6,16 +6,13 @@ using Newtonsoft.Json;
 using NLog;
 using Prism.Commands;
 using PLM_CAD.Core.Models;
-using PLM_CAD.Core.Services;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.Settings;
 using Prism.Events;
 using System.Collections.Generic;
-using GraphQLCodeGen.Types;
+using Component = GraphQLCodeGen.Types.Component;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Core.Utilities;
 using Prism.Mvvm;
-using PLM_CAD.Core.ExceptionHandling;
 using System.ComponentModel;
 
 namespace PLM_CAD.Core.ViewModels.ManagePartsModal

@@ -149,7 +149,7 @@ namespace PLM_CAD.Core.ViewModels.ReleaseModal
                         status = comp.NextStatus.ToUpperInvariant()
                     };
 
-                    ValidateRevisionResponse validateResult = await PlmApiClient.ConsumeEndPointAsync<ValidateRevisionResponse>(EndPoints_e.v1_parts_valid_next_revision, bodyObject: validateRevisionInput);
+                    ValidateRevisionResponse validateResult = await PlmApiClient.ConsumeEndPointAsync<ValidateRevisionResponse>(EndPoints_e.v1ValidateRevision, null, null, validateRevisionInput);
                     
                     // A failed or null response leaves IsNextRevisionValid unchanged and does not
                     // refresh the modal state.

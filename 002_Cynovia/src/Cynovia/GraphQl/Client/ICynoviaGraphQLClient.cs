@@ -19,7 +19,7 @@ namespace Cynovia.GraphQl.Client
         void SetToken(string token);
         Task<GraphQLResponse<Mutation>> CreateNewFamily (CreateFamilyInput createFamilyInput);
         Task<GraphQLResponse<Mutation>> UpdateComponent(Component comp);
-        Task<GraphQLResponse<Query>> GetComponentById(string ids);
+        Task<GraphQLResponse<Query>> GetComponentById(string id);
         Task<GraphQLResponse<Query>> GetComponentByIds(IEnumerable<string> ids);
         /// <summary>
         /// Two overloads: one fetches the component by id, the other compares against a component
@@ -32,7 +32,7 @@ namespace Cynovia.GraphQl.Client
         Task<GraphQLResponse<Query>> GetComponentByCpn(string cpn);
         Task<GraphQLResponse<Mutation>> PullPartNumber(CreateComponentInput comp);
         Task<GraphQLResponse<Query>> GetFamilies();
-        Task<GraphQLResponse<Query>> GetUserByIdAsync(string id);
+        Task<GraphQLResponse<Query>> GetUserByIdAsync(string id = null);
         Task<GraphQLResponse<Mutation>> CheckInOrOutFiles(PdmAction pdmAction, IEnumerable<string> ids, IEnumerable<string> filePaths, bool isAdminOverride);
         Task<GraphQLResponse<Mutation>> InitiateCheckIn(IEnumerable<string> ids, IEnumerable<string> filePaths, bool isAdminOverride);
         /// <summary>
