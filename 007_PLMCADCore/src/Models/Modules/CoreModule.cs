@@ -67,7 +67,7 @@ namespace PLM_CAD.Core.Models.Modules
             containerRegistry.RegisterSingleton<IEventAggregator, EventAggregator>();
             containerRegistry.RegisterSingleton<IMixPanelClient, MixPanelClient>();
 
-            containerRegistry.RegisterSingleton<IPullPartManager, PullPartManager>();
+            containerRegistry.RegisterSingleton<IPullPartManager, PullPartManager.PullPartManager>();
 
             // These three are built here and stored as ready-made instances rather than created by
             // the container, so their constructor arguments come from this method.

@@ -1,5 +1,4 @@
 using Cynovia.APIGateway;
-using Cynovia.APIGateway.Client.Types;
 using GraphQLCodeGen.GatewayTypes;
 using PLM_CAD.Core.Enum_e;
 using PLM_CAD.Core.Helpers;
@@ -16,6 +15,8 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
+using Categories = PLM_CAD.Core.Models.Categories;
+using IComponent = PLM_CAD.Core.Models.Components.IComponent;
 
 namespace PLM_CAD.Core.ViewModels.ManagePartsModal
 {
