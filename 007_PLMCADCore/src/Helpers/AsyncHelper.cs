@@ -24,7 +24,7 @@ namespace PLM_CAD.Core.Helpers
         /// <param name="onFinally"></param>
         /// <param name="onAllTasksCompleted"></param>
         /// <returns></returns>
-        public static async Task ProcessTasks<T, U>(IEnumerable<ItemTask<ItemTaskResult<T, U>>> tasks, Action<ItemTaskResult<T, U>> onTaskCompleted, Action<Exception> onIndividualTaskError = null, Action<U> onFinally = null, Action onAllTasksCompleted = null)
+        public static async Task ProcessTasks<T, U>(IEnumerable<ItemTask<ItemTaskResult<T, U>>> tasks, Func<ItemTaskResult<T, U>, Task> onTaskCompleted, Action<Exception> onIndividualTaskError = null, Action<U> onFinally = null, Action onAllTasksCompleted = null)
         {
             // Create a list of tasks to keep track of which ones are remaining
             var taskList = tasks.ToList();
@@ -42,10 +42,10 @@ namespace PLM_CAD.Core.Helpers
                 {
                     // Get the result and invoke the callback on the UI thread
                     var result = await completedTask;
-                    // Needs a running WPF application; Invoke blocks until the UI thread has run
-                    // the callback, and an exception thrown by the callback is caught below as a
-                    // task error.
-                    Application.Current.Dispatcher.Invoke(() => { onTaskCompleted(result); });
+                    // Needs a running WPF application; the callback starts on the UI thread and is
+                    // awaited to its end, and an exception thrown by the callback is caught below
+                    // as a task error.
+                    await Application.Current.Dispatcher.Invoke(() => onTaskCompleted(result));
                 }
                 catch (Exception ex)
                 {

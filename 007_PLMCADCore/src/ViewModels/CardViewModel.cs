@@ -1,6 +1,5 @@
 using Cynovia.GraphQl.Client;
 using Cynovia.PlmApi.Client;
-using Microsoft.Web.WebView2.Wpf;
 using NLog;
 using Prism.Commands;
 using Prism.Events;
@@ -9,6 +8,7 @@ using PLM_CAD.Core.Enum_e;
 using Unity;
 using PLM_CAD.Core.Events;
 using PLM_CAD.Core.Models.Components;
+using IComponent = PLM_CAD.Core.Models.Components.IComponent;
 using PLM_CAD.Core.WPF.Events;
 using PLM_CAD.Core.Views;
 using System;

@@ -5,6 +5,7 @@ using Prism.Events;
 using Prism.Mvvm;
 using PLM_CAD.Core.Events;
 using PLM_CAD.Core.Models.Components;
+using IComponent = PLM_CAD.Core.Models.Components.IComponent;
 using PLM_CAD.Core.Repositories;
 using PLM_CAD.Core.WPF.Events;
 using System.Windows;

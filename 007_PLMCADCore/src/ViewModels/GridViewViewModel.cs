@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using PLM_CAD.Core.Models.Components;
+using IComponent = PLM_CAD.Core.Models.Components.IComponent;
 using PLM_CAD.Core.Models.EventArgModels;
 using PLM_CAD.Core.Repositories;
 using PLM_CAD.Core.ViewModels.Header;
@@ -235,7 +236,7 @@ namespace PLM_CAD.Core.ViewModels
         
         /// <summary>
         /// A shift or ctrl click sets an anchor; the next one checks a range. E.g. anchor at index
-        /// 2 given true, then clicking index 5, leaves 2 through 4 false and 5 true.
+        /// 2 given true, then clicking index 5, leaves 2 through 5 true.
         /// </summary>
         public void HandleMultiSelect(IConfiguration clickedItem, bool isShiftPressed, bool isCtrlPressed)
         {
@@ -272,16 +273,7 @@ namespace PLM_CAD.Core.ViewModels
                 // Loop through all the indices and either check or uncheck (depending on the firstselected state)
                 for (int index = firstselectedIndex; index <= secondselectedIndex; index++)
                 {
-                    // Only the clicked end gets the anchor's state; every other row, the anchor
-                    // included, gets the opposite.
-                    if (index == secondselectedIndex)
-                    {
-                        VisibleConfigurations[index].AssemblyRowData.IsChecked = firstCheckedState;
-                    }
-                    else
-                    {
-                        VisibleConfigurations[index].AssemblyRowData.IsChecked = !firstCheckedState;
-                    }
+                    VisibleConfigurations[index].AssemblyRowData.IsChecked = firstCheckedState;
                 }
 
                 RaisePropertyChanged(nameof(VisibleConfigurations));

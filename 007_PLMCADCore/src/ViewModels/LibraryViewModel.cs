@@ -3,6 +3,7 @@ using Prism.Events;
 using Cynovia.GraphQl.Client;
 using PLM_CAD.Core.Events;
 using PLM_CAD.Core.Models.Components;
+using IComponent = PLM_CAD.Core.Models.Components.IComponent;
 using Prism.Regions;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

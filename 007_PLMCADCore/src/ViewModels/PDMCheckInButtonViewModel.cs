@@ -17,8 +17,8 @@ using PLM_CAD.Core.ViewModels.Header.PDMButtons;
 using Path = System.IO.Path;
 using System.Threading.Tasks;
 using PLM_CAD.Core.Views.EventModals;
-using PLM_CAD.Core.Models.Services;
 using GraphQLCodeGen.Types;
+using Logger = NLog.Logger;
 
 namespace PLM_CAD.Core.ViewModels
 {
@@ -150,10 +150,10 @@ namespace PLM_CAD.Core.ViewModels
                     {
                         box = box + "\nName: " + component.Metadata.Name + " CPN: " + component.Metadata.Cpn;
                         // The list stops after 17 names; example: with 20 stale components the
-                        // message adds "and 4 more components...".
+                        // message adds "and 3 more components...".
                         if (count > 15)
                         {
-                            box += string.Format("\n\n and {0} more components...", (checkedDocsOutOfDate.Item1.Count - count));
+                            box += string.Format("\n\n and {0} more components...", (checkedDocsOutOfDate.Item1.Count - count - 1));
                             break;
                         }
                         count++;

@@ -10,7 +10,6 @@ using PLM_CAD.Core.Models.User;
 using PLM_CAD.Core.Repositories;
 using Prism.Events;
 using PLM_CAD.Core.ViewModels.Header.PDMButtons;
-using PLM_CAD.Core.Models.Services;
 using PLM_CAD.Core.Views.EventModals;
 using System.Windows;
 using GraphQLCodeGen.Types;

@@ -1,5 +1,4 @@
 using Cynovia;
-using Cynovia.Constants;
 using PLM_CAD.Core.Enum_e;
 using PLM_CAD.Core.Events;
 using PLM_CAD.Core.Extensions;

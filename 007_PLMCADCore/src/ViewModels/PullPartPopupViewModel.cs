@@ -2,10 +2,7 @@ using Cynovia;
 using Cynovia.GraphQl.Client;
 using PLM_CAD.Core.Enums;
 using PLM_CAD.Core.Events;
-using PLM_CAD.Core.Exceptions;
-using PLM_CAD.Core.ExceptionsAbstract;
 using PLM_CAD.Core.Models;
-using PLM_CAD.Core.Models.Servers;
 using PLM_CAD.Core.Repositories;
 using PLM_CAD.Core.Views;
 using Prism.Commands;
@@ -19,6 +16,7 @@ using System.Windows;
 using Unity;
 using PLM_CAD.Core.Models.Settings;
 using PLM_CAD.Core.Models.Components;
+using PLM_CAD.Core.Models.PartAction;
 
 namespace PLM_CAD.Core.ViewModels
 {
@@ -128,6 +126,11 @@ namespace PLM_CAD.Core.ViewModels
             // Marks the session finished, which makes close keep the new categories instead of
             // restoring the previous ones.
             PopupManager.ModalFinished = true;
+            // Each row without a part number gets one in the category chosen for it in the table.
+            foreach (var item in PopupManager.TableItems.Where(c => string.IsNullOrEmpty(c.ActiveConfiguration.Metadata.Cpn)).ToList())
+            {
+                await Container.Resolve<IPartActionManager>().PullPartNumber(item.ActiveConfiguration, item.ActiveConfiguration.Metadata.Category);
+            }
         }
 
         #endregion DelegateCommand PublishPullPartNumbersCommand

@@ -7,7 +7,6 @@ using Prism.Commands;
 using Prism.Events;
 using Prism.Mvvm;
 using Unity;
-using PLM_CAD.Core.Logging;
 using NLog;
 
 namespace PLM_CAD.Core.ViewModels

@@ -101,8 +101,12 @@ namespace PLM_CAD.Core.ViewModels
             }
         }
 
+        /// <summary>
+        /// The header's check-in does the work, on the rows checked in the tree.
+        /// </summary>
         private void ExecuteCheckInCommand()
         {
+            Container.Resolve<PDMCheckInButtonViewModel>().Command.Execute();
         }
 
         public DelegateCommand CheckOutCommand
@@ -130,6 +134,7 @@ namespace PLM_CAD.Core.ViewModels
 
         private void ExecuteCheckOutCommand()
         {
+            Container.Resolve<PDMCheckOutButtonViewModel>().Command.Execute();
         }
 
         /// <summary>

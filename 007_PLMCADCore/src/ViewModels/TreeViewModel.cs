@@ -1,5 +1,4 @@
 using PLM_CAD.Core.Events;
-using PLM_CAD.Core.Models.Assembly;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.EventArgModels;
 using PLM_CAD.Core.Models.Pdm;

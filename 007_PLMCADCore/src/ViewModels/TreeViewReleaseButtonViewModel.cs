@@ -1,11 +1,7 @@
 using Cynovia.GraphQl.Client;
-using Cynovia.GraphQl.Client.Models;
 using NLog;
 using PLM_CAD.Core.Events;
-using PLM_CAD.Core.Models.AerspaceProfile;
-using PLM_CAD.Core.Models.AssemblyUtilitiesService;
 using PLM_CAD.Core.Models.Components;
-using PLM_CAD.Core.Models.Documents;
 using PLM_CAD.Core.Models.Settings;
 using PLM_CAD.Core.Repositories;
 using PLM_CAD.Core.Views;
@@ -153,6 +149,7 @@ namespace PLM_CAD.Core.ViewModels
 
         private void ExecuteAttachDocumentsCommand(bool? parameter)
         {
+            AreDocumentsAttached = parameter == true;
         }
 
         public DelegateCommand<bool?> AttachProductionDocumentsCommand
@@ -165,6 +162,7 @@ namespace PLM_CAD.Core.ViewModels
 
         private void ExecuteAttachProductionDocumentsCommand(bool? parameter)
         {
+            AttachProductionDocuments = parameter == true;
         }
 
         public bool AreDocumentsAttached

@@ -1,10 +1,8 @@
 using Cynovia.PlmApi;
 using PLM_CAD.Core.Enum_e;
 using PLM_CAD.Core.Events;
-using PLM_CAD.Core.Exceptions;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Core.Services;
 using PLM_CAD.Core.Views;
 using Prism.Commands;
 using Prism.Events;

@@ -1,6 +1,8 @@
 using Prism.Ioc;
 using Prism.Modularity;
 using Prism.Regions;
+using PLM_CAD.Core.ViewModels;
+using PLM_CAD.Core.ViewModels.Header;
 using PLM_CAD.Core.Views;
 using Unity;
 
@@ -22,6 +24,13 @@ namespace PLM_CAD.Core.Models.Modules
         {
             RegionManager = regionManager;
             Container = container;
+            // One login view, header search bar, tab control and PDM check-in/out for the whole
+            // shell: every view model that resolves them shares their state.
+            Container.RegisterSingleton<Login>();
+            Container.RegisterSingleton<HeaderSearchBarViewModel>();
+            Container.RegisterSingleton<MainViewTabControlViewModel>();
+            Container.RegisterSingleton<PDMCheckInButtonViewModel>();
+            Container.RegisterSingleton<PDMCheckOutButtonViewModel>();
         }
 
         public void Initialize()

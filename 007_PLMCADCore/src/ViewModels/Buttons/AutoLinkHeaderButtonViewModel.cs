@@ -14,6 +14,7 @@ using PLM_CAD.Core.Helpers;
 using PLM_CAD.Core.Models.Pdm;
 using PLM_CAD.Core.Models.CynoviaPdm;
 using PLM_CAD.Core.Enum_e;
+using Logger = NLog.Logger;
 
 namespace PLM_CAD.Core.ViewModels.Buttons
 {
@@ -214,9 +215,9 @@ namespace PLM_CAD.Core.ViewModels.Buttons
                             {
                                 if (linkResult?.Errors != null)
                                 {
-                                    GatewayClient.GetErrorMessages(linkResult.Errors);
-                                    Logger.Error("Cynovia API Returned an Error AutoLinking an existing component: " + componentFound.name + " Errors: " + string.Join(" , ", errors));
-                                    System.Windows.MessageBox.Show("The Cynovia API returned an error when linking this component: " + componentFound.name + " to your cad application. \n \n Error Message: " + string.Join(" , ", errors), "Auto Link Error");
+                                    var errorMessages = GatewayClient.GetErrorMessages(linkResult.Errors);
+                                    Logger.Error("Cynovia API Returned an Error AutoLinking an existing component: " + componentFound.name + " Errors: " + string.Join(" , ", errorMessages));
+                                    System.Windows.MessageBox.Show("The Cynovia API returned an error when linking this component: " + componentFound.name + " to your cad application. \n \n Error Message: " + string.Join(" , ", errorMessages), "Auto Link Error");
                                 }
                                 else
                                 {

@@ -1,4 +1,3 @@
-using PLM_CAD.Core.Models.CynoviaComponents;
 using PLM_CAD.Core.Models.Pdm;
 using PLM_CAD.Core.ViewModels.ManagePartsModal;
 using System.Collections.Generic;

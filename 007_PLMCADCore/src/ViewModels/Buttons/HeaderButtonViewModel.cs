@@ -1,7 +1,6 @@
 using Cynovia.APIGateway;
 using Cynovia.GraphQl.Client;
 using Cynovia.MixPanel.Client;
-using Cynovia.MixPanel.Client.Models;
 using Newtonsoft.Json;
 using PLM_CAD.Core.Enum_e;
 using PLM_CAD.Core.Models.Settings;
@@ -16,7 +15,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Unity;
 using GraphQL;
-using Cynovia.APIGateway.Exceptions;
 using GraphQLCodeGen.GatewayTypes;
 using PLM_CAD.Core.Models.PartAction;
 using GraphQLCodeGen.Types;

@@ -1,5 +1,4 @@
 using PLM_CAD.Core.Models.Components;
-using PLM_CAD.Core.Models.CynoviaComponents;
 using PLM_CAD.Core.Models.PullPartManager;
 using PLM_CAD.Core.ViewModels.ManagePartsModal;
 using System;

@@ -3,7 +3,6 @@ using PLM_CAD.Core.Factories;
 using PLM_CAD.Core.Models.CynoviaPdm;
 using PLM_CAD.Core.Models.Pdm;
 using PLM_CAD.Core.Models.Settings;
-using PLM_CAD.Core.PoseModal;
 using PLM_CAD.Core.ViewModels.ManagePartsModal;
 using PLM_CAD.Core.ViewModels.ReleaseModal;
 using System.Collections.Generic;

@@ -1,10 +1,7 @@
 using Cynovia;
-using Cynovia.APIGateway.Client.Types;
 using Cynovia.GraphQl.Client;
 using GraphQL;
 using PLM_CAD.Core.Commands;
-using PLM_CAD.Core.CommandsManagers;
-using PLM_CAD.Core.Controls;
 using PLM_CAD.Core.Enums;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.PullPartManager;
@@ -22,6 +19,8 @@ using System.Windows.Input;
 using Unity;
 using Unity.Resolution;
 using GraphQLCodeGen.Types;
+using Category = PLM_CAD.Core.Models.Components.Category;
+using FamilyCategory = PLM_CAD.Core.Models.Components.FamilyCategory;
 
 namespace PLM_CAD.Core.ViewModels.ManagePartsModal
 {
@@ -29,12 +28,12 @@ namespace PLM_CAD.Core.ViewModels.ManagePartsModal
     /// Dialog for assigning numbers to the given components by existing family, new family or free
     /// form, using a suffix category in every mode.
     /// </summary>
-    public class CybeliaCPNViewModel : ViewModelBase
+    public class CybeliaCPNViewModel : ViewModelBase, ICybeliaCPNViewModel
     {
 
 
         protected NLog.ILogger Logger { get; set; }
-        public SpaceXCPNTabs SelectedTab;
+        public SpaceXCPNTabs SelectedTab { get; set; }
 
         public IEnumerable<IComponentGridItemViewModel> Components { get; }
         public ICompanySettings CompanySettings { get; set; }
@@ -217,7 +216,7 @@ namespace PLM_CAD.Core.ViewModels.ManagePartsModal
         /// </summary>
         public void DropDownSelectionChanged()
         {
-            if (SelectedTab == SpaceXCPNTabs.Family && SelectedSuffix != null && SelectedFamily != null)
+            if (SelectedTab == SpaceXCPNTabs.ExistingFamily && SelectedSuffix != null && SelectedFamily != null)
             {
                 PullPartButtonEnabled = true;
             }

@@ -1,4 +1,4 @@
-using GraphQLCodeGen.Types;
+using Component = GraphQLCodeGen.Types.Component;
 using System;
 using System.ComponentModel;
 

@@ -1,4 +1,3 @@
-using Cynovia.APIGateway.Client.Types;
 using GraphQLCodeGen.GatewayTypes;
 using PLM_CAD.Core.Enum_e;
 using PLM_CAD.Core.ViewModels.Buttons;

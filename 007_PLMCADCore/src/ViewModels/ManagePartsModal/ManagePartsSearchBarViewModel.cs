@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Cynovia;
-using Cynovia.APIGateway.Client.Types;
 using GraphQLCodeGen.Types;
 using PLM_CAD.Core.Models;
 using PLM_CAD.Core.Models.Components;

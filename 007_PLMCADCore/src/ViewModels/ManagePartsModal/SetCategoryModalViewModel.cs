@@ -1,4 +1,3 @@
-using Cynovia.APIGateway.Client.Types;
 using PLM_CAD.Core.Commands;
 using PLM_CAD.Core.Models;
 using PLM_CAD.Core.Models.Components;

@@ -1,10 +1,12 @@
 using Cynovia.APIGateway;
 using Cynovia.GraphQl.Client;
 using Cynovia.MixPanel.Client;
-using Cynovia.MixPanel.Client.Models;
 using GraphQL;
 using GraphQLCodeGen.GatewayTypes;
 using GraphQLCodeGen.Types;
+using Mutation = GraphQLCodeGen.GatewayTypes.Mutation;
+using UpdateComponentInput = GraphQLCodeGen.GatewayTypes.UpdateComponentInput;
+using Status = PLM_CAD.Core.Enum_e.Status;
 using NLog;
 using PLM_CAD.Core.Commands;
 using PLM_CAD.Core.Enum_e;
@@ -14,8 +16,6 @@ using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.EventArgModels;
 using PLM_CAD.Core.Models.Settings;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Core.ViewModels.CynoviaMessage;
-using PLM_CAD.Enums;
 using Prism.Events;
 using Prism.Mvvm;
 using System;
@@ -102,21 +102,21 @@ namespace PLM_CAD.Core.ViewModels.ManagePartsModal
                     }
 
                     // A missing component or null previousStatus gives a nullable ToString of "",
-                    // which sorts lowest.
+                    // which counts as no previous status.
                     DesignStatus? latestApprovedStatus = response.Data.componentsByIds.FirstOrDefault()?.previousStatus;
                     latestApprovedStatuses[item] = latestApprovedStatus.ToString();
                 }
 
-                // Orders by the status name as a string, not by enum order, so the "highest" is
-                // the alphabetically last name.
+                // The highest previous status in the enum's order; null when no item has one.
                 var highestStatus = latestApprovedStatuses
                     .Select(kvp => kvp.Value)
-                    .OrderByDescending(s => s)
-                    .FirstOrDefault();
+                    .Where(s => s != string.Empty)
+                    .Select(s => (Status?)s.ToCynoviaStatus())
+                    .Max();
 
                 // Only statuses strictly above the highest previous status are selectable. Equal
-                // or lower ones map to false.
-                StatusEnabled = Statuses.ToDictionary(s => s, s => s > highestStatus.ToCynoviaStatus());
+                // or lower ones map to false; with no previous status every one is selectable.
+                StatusEnabled = Statuses.ToDictionary(s => s, s => highestStatus == null || s > highestStatus);
 
                 // Routed through the setter, which looks up StatusEnabled at default(Status) and
                 // stores null either way.

@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using Prism.Events;
 using System.Windows.Controls;
 using PLM_CAD.Core.ViewModels.ManagePartsModal;
-using mdCh = PLM_CAD.Core.Events.ManagePartsModal;
 
 
 namespace PLM_CAD.Core.ViewModels.ReleaseModal

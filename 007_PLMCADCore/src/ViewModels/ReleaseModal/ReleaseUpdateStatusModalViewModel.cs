@@ -179,14 +179,16 @@ namespace PLM_CAD.Core.ViewModels.ReleaseModal
                     latestApprovedStatuses[item] = previousStatus.ToString();
                 }
 
-                //Get the highest status value from the dictionary
+                //Get the highest status value from the dictionary, in the enum's order; null when
+                //no item has a previous status
                 var highestStatus = latestApprovedStatuses
                     .Select(kvp => kvp.Value)
-                    .OrderByDescending(s => s)
-                    .FirstOrDefault();
+                    .Where(s => s != string.Empty)
+                    .Select(s => (Status?)s.ToCynoviaStatus())
+                    .Max();
 
                 //Checks the comparison if the status extension passed
-                StatusEnabled = Statuses.ToDictionary(aStatus => aStatus, aStatus => aStatus > highestStatus.ToCynoviaStatus());
+                StatusEnabled = Statuses.ToDictionary(aStatus => aStatus, aStatus => highestStatus == null || aStatus > highestStatus);
                 // Clears any earlier choice, since it may now point to a disabled status.
                 SelectedStatus = null;
 

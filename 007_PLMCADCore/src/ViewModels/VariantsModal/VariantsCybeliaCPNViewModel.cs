@@ -1,5 +1,4 @@
 using Cynovia.GraphQl.Client;
-using Cynovia.GraphQL.Primitives.helper;
 using PLM_CAD.Core.Commands;
 using PLM_CAD.Core.Enums;
 using PLM_CAD.Core.Factories;
@@ -15,9 +14,9 @@ using System.Linq;
 using System.Windows.Input;
 using static PLM_CAD.Core.ViewModels.ManagePartsModal.ComponentGridItemViewModel;
 using Cynovia.MixPanel.Client;
-using GraphQL.Primitives;
 using System.Windows.Automation;
 using GraphQLCodeGen.Types;
+using Category = PLM_CAD.Core.Models.Components.Category;
 
 namespace PLM_CAD.Core.ViewModels.VariantsModal
 {
@@ -25,7 +24,7 @@ namespace PLM_CAD.Core.ViewModels.VariantsModal
     /// Lets the user pick a suffix and a family (new, existing or free form) and pulls the selected
     /// components in as variants of one base part.
     /// </summary>
-    public class VariantsCybeliaCPNViewModel : ViewModelBase
+    public class VariantsCybeliaCPNViewModel : ViewModelBase, ICybeliaCPNViewModel
     {
         protected NLog.ILogger Logger { get; set; }
         public ICompanySettings CompanySettings { get; set; }
@@ -38,7 +37,7 @@ namespace PLM_CAD.Core.ViewModels.VariantsModal
 
         //Begin Tabs Data
 
-        public SpaceXCPNTabs SelectedTab;
+        public SpaceXCPNTabs SelectedTab { get; set; }
 
         Family selectedFamily;
         public Family SelectedFamily
@@ -164,7 +163,7 @@ namespace PLM_CAD.Core.ViewModels.VariantsModal
                 IComponentGridItemViewModel baseComp = Components.First();
                 IEnumerable<IComponentGridItemViewModel> remainingComps = Components.Where(c => c != baseComp);
 
-                await PullPartManager.TwoVariableCPNPullPart(new() { baseComp }, SelectedSuffix, SelectedFamily);
+                await PullPartManager.TwoVariableCPNPullPart(new[] { baseComp }, SelectedSuffix, SelectedFamily);
                 await PullPartManager.PullVariants(remainingComps, baseComp, freeForm);
             }
 

@@ -1,5 +1,4 @@
 using Cynovia.PlmApi;
-using PLM_CAD.Core.Services.Variants;
 using PLM_CAD.Core.ViewModels.Buttons;
 using Prism.Commands;
 using System.Windows;

@@ -31,16 +31,16 @@ namespace PLM_CAD.Core.Views.ManagePartsModal
 
         /// <summary>
         /// Wired from the existing-family combos, the new-family family combo and the free-form
-        /// suffix combo; the cast throws if DataContext is not an CybeliaCPNViewModel.
+        /// suffix combo; the cast throws if DataContext is not an ICybeliaCPNViewModel.
         /// </summary>
         private void DropDownSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ((CybeliaCPNViewModel)DataContext).DropDownSelectionChanged();
+            ((ICybeliaCPNViewModel)DataContext).DropDownSelectionChanged();
         }
 
         private void NewFamilyDropDownSelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            ((CybeliaCPNViewModel)DataContext).DropDownSelectionChanged();
+            ((ICybeliaCPNViewModel)DataContext).DropDownSelectionChanged();
         }
 
         /// <summary>
@@ -49,7 +49,7 @@ namespace PLM_CAD.Core.Views.ManagePartsModal
         /// </summary>
         private void CybeliaCPNTabControl_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var viewModel = (CybeliaCPNViewModel)DataContext;
+            var viewModel = (ICybeliaCPNViewModel)DataContext;
             if (ExistingFamilyTab.IsSelected)
             {
                 viewModel.SelectedTab = Enums.SpaceXCPNTabs.ExistingFamily;

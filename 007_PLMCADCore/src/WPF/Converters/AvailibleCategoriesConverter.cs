@@ -6,6 +6,8 @@ using System.Windows;
 using System.Windows.Data;
 using GraphQLCodeGen.Types;
 using PLM_CAD.Core.Models.Components;
+using Category = GraphQLCodeGen.Types.Category;
+using DocumentType = PLM_CAD.Core.Models.Components.DocumentType;
 
 namespace PLM_CAD.Core.WPF.Converters
 {

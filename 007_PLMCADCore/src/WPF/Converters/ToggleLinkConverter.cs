@@ -1,4 +1,4 @@
-using PLM_CAD.Core.ViewModels.UserControls; using System; using System.Globalization; using System.Windows.Data;
+using System; using System.Globalization; using System.Windows.Data;
 
 namespace PLM_CAD.Core.WPF.Converters
 {
