@@ -126,7 +126,7 @@ namespace PLM_CAD_NX
                 {
                     // The login view must give up its WebView2 before the container that holds it
                     // is disposed.
-                    var loginDialog = (PLM_CAD.Core.Views.Login)Application.Container.Resolve(typeof(PLM_CAD.Core.Views.Login), "");
+                    var loginDialog = (PLM_CAD.Core.Views.Login)Application.Container.Resolve(typeof(PLM_CAD.Core.Views.Login), null);
                     loginDialog.DisposeOfWebView2();
 
                     Application.Container.Dispose();

@@ -5,7 +5,10 @@ using System.Linq;
 
 namespace NXOpen.Assemblies
 {
-    /// <summary>The component tree of a part; it has a root component once a component is added.</summary>
+    /// <summary>
+    /// The component tree of a part, known by the part's tag; it has a root component once a
+    /// component is added.
+    /// </summary>
     public class ComponentAssembly : TaggedObject
     {
         private readonly Part owner;
@@ -13,6 +16,7 @@ namespace NXOpen.Assemblies
         internal ComponentAssembly(Part owner)
         {
             this.owner = owner;
+            Tag = owner.Tag;
         }
 
         public Component RootComponent { get; private set; }
@@ -39,7 +43,7 @@ namespace NXOpen.Assemblies
         }
 
         public Part Prototype { get; }
-        public Component Parent { get; private set; }
+        internal Component Parent { get; private set; }
 
         public Component[] GetChildren() => children.ToArray();
 

@@ -12,7 +12,7 @@ namespace NXOpen
     {
         private static uint lastTag;
 
-        public Tag Tag { get; } = (Tag)(++lastTag);
+        public Tag Tag { get; internal set; } = (Tag)(++lastTag);
     }
 
     /// <summary>An object that holds user attributes, one per title and type.</summary>

@@ -13,11 +13,10 @@ using PLM_CAD.Core.Models.Pdm;
 using PLM_CAD.Core.WPF.Events;
 using Unity;
 using PLM_CAD_NX.Extensions;
-using NXOpen.UF.UFStruct;
 using System.Linq;
 using PLM_CAD_NX.Models.Component;
-using PLM_CAD_NX.ViewModels;
 using PLM_CAD.Core;
+using Enum_e = PLM_CAD.Core.Enum_e;
 
 namespace PLM_CAD_NX.Models
 {

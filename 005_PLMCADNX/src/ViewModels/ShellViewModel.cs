@@ -1,6 +1,4 @@
 using Prism.Regions;
-using PLM_CAD.Core.Common;
-using Prism.Logging;
 using Prism.Events;
 
 namespace PLM_CAD_NX.ViewModels

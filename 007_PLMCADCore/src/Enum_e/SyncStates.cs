@@ -64,5 +64,15 @@
             /// The component has the potential to not have been added to a cynovia release
             /// </summary>
             ReleaseError,
+
+            /// <summary>
+            /// The drawing was changed in the CAD program and not saved yet.
+            /// </summary>
+            OUT_OF_DATE_DRAWING_NOT_SAVED,
+
+            /// <summary>
+            /// The part or assembly was changed in the CAD program and not saved yet.
+            /// </summary>
+            OUT_OF_DATE_MODEL_NOT_SAVED,
         }
     }

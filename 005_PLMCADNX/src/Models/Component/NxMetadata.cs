@@ -5,7 +5,6 @@ using System.Linq;
 using NLog;
 using NXOpen;
 using NXOpen.Utilities;
-using PLM_CAD.Core.API.Interfaces;
 using PLM_CAD.Core.Enum_e;
 using PLM_CAD.Core.Helpers;
 using PLM_CAD.Core.Models.Components;
@@ -29,6 +28,13 @@ namespace PLM_CAD_NX.Models.Component
         private NxComponentManager componentManager => (NxComponentManager)Container.Resolve<IComponentManager>();
         protected ILogger logger { get; set; }
         public Part NxBasePart { get; }
+
+        public NxMetadata(Part nxBasePart, IUnityContainer container, IConfiguration configuration) : base(container, configuration)
+        {
+            NxBasePart = nxBasePart;
+            logger = LogManager.GetCurrentClassLogger();
+            Specifications.CollectionChanged += Specifications_CollectionChanged;
+        }
 
         #region Attributes
 
@@ -270,9 +276,9 @@ namespace PLM_CAD_NX.Models.Component
                     NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Cpn, this.Cpn, configName);
                     NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Status, status.GetDescription(), configName);
                     NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Description, description, configName);
-                    NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.ID, this.ID, configName);
-                    NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.EID, this.eid, configName);
-                    NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.LastReleasedRevision, LastReleasedRevision, configName);
+                    NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Id, this.ID, configName);
+                    NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Eid, this.eid, configName);
+                    NxBasePart.SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.LastRevision, LastReleasedRevision, configName);
                     if (shouldSave)
                     {
                         if (!IsReadOnly)
@@ -341,14 +347,14 @@ namespace PLM_CAD_NX.Models.Component
                 RemoveSupportedCustomPropertyByField(CustomPropertyField.Status);
                 NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Status, configName);
 
-                RemoveSupportedCustomPropertyByField(CustomPropertyField.ID);
-                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.ID, configName);
+                RemoveSupportedCustomPropertyByField(CustomPropertyField.Id);
+                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Id, configName);
 
-                RemoveSupportedCustomPropertyByField(CustomPropertyField.EID);
-                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.EID, configName);
+                RemoveSupportedCustomPropertyByField(CustomPropertyField.Eid);
+                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Eid, configName);
 
-                RemoveSupportedCustomPropertyByField(CustomPropertyField.LastReleasedRevision);
-                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.LastReleasedRevision, configName);
+                RemoveSupportedCustomPropertyByField(CustomPropertyField.LastRevision);
+                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.LastRevision, configName);
 
                 if (shouldSaveToFile)
                 {
@@ -391,11 +397,11 @@ namespace PLM_CAD_NX.Models.Component
 
                 NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Status, configName);
 
-                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.ID, configName);
+                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Id, configName);
 
-                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.EID, configName);
+                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Eid, configName);
 
-                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.LastReleasedRevision, configName);
+                NxBasePart.ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.LastRevision, configName);
             }
         }
 
