@@ -1,4 +1,3 @@
-using PLM_CAD.Core.Services;
 using PLM_CAD.Core.ViewModels;
 using Prism.Modularity;
 using Prism.Regions;

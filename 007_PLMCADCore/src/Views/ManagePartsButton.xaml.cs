@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media.Imaging;
-using PLM_CAD.Core.Services;
 using PLM_CAD.Core.ViewModels;
 using Prism.Modularity;
 using Prism.Regions;

@@ -1,4 +1,3 @@
-using PLM_CAD.Core.Services;
 using Prism.Modularity;
 using Prism.Regions;
 using System;
