@@ -58,6 +58,9 @@ namespace PLM_CAD.Core.ViewModels
 
             EventAggregator.GetEvent<PullPartNumbers>().Subscribe(PullPartNumbers);
 
+            // Fills the category lists the popup binds to; done before the bulk handler is attached,
+            // so the initial bulk selection is not applied to any row.
+            LoadCategories();
             BulkCategoryChanged += Bulk_CategoryChanged;
         }
 
