@@ -112,7 +112,7 @@ namespace PLM_CAD_SWX
                 // Each component detaches its own handlers while it is still in the repository.
                 // The repository is then emptied, so no closed component keeps receiving document
                 // events.
-                foreach (var component in this.ComponentRepo.FlatComponents)
+                foreach (var component in this.ComponentRepo.AllComponents)
                 {
                     component.DetachEventHandlers();
                 }
@@ -133,7 +133,7 @@ namespace PLM_CAD_SWX
                 // is not loaded here, and the tree is left in its loading state.
                 if (this.SOLIDWORKS.IActiveDoc2.FeatureManager.GetFeatureCount(true) > 1)
                 {
-                    if (this.SOLIDWORKS.IActiveDoc2.ConvertSWXDocType() == DocumentType.DRAWING)
+                    if (this.SOLIDWORKS.IActiveDoc2.ConvertSWXDocType() == DocumentType.Drawing)
                     {
 
                         EventAggregator.GetEvent<DrawingLoadedEvent>().Publish(true);
@@ -162,7 +162,7 @@ namespace PLM_CAD_SWX
             this.PdmManager.ReadConfig();
 
 
-            if (this.CompanySettings.PdmVersion == PdmVersion.SWXPDM)
+            if (this.CompanySettings.PdmVersion == PdmVersion.SolidworksPdm)
             {
                 this.InitializeSWXPDM();
 
@@ -248,9 +248,9 @@ namespace PLM_CAD_SWX
         }
 
         /// <summary>
-        /// Document destroy handler; it always returns 0. Closing the base component's file clears
-        /// the repository and publishes a null base component. Closing any other file while a base
-        /// component is loaded still signals a source change.
+        /// Handler of the application's file close notification; it always returns 0. Closing the
+        /// base component's file clears the repository and publishes a null base component. Closing
+        /// any other file while a base component is loaded still signals a source change.
         /// </summary>
         private int DAssemblyDocEvents_DestroyNotify2EventHandler(string FileName, int reason)
         {
@@ -271,7 +271,7 @@ namespace PLM_CAD_SWX
                 // With no base component, only a closing drawing resets state, and only once no
                 // document remains active.
                 DocumentType type = IComponent2Extension.GetSwTypeFromPath(FileName);
-                if (type == DocumentType.DRAWING)
+                if (type == DocumentType.Drawing)
                 {
                     if (this.SOLIDWORKS.IActiveDoc2 == null)
                     {
@@ -427,7 +427,7 @@ namespace PLM_CAD_SWX
             {
                 // A drawing is not loaded as a component. The repository is cleared and the base
                 // component is published as null.
-                if (this.SOLIDWORKS?.IActiveDoc2 != null && this.SOLIDWORKS?.IActiveDoc2.ConvertSWXDocType() == DocumentType.DRAWING)
+                if (this.SOLIDWORKS?.IActiveDoc2 != null && this.SOLIDWORKS?.IActiveDoc2.ConvertSWXDocType() == DocumentType.Drawing)
                 {
                     ClearRepo();
                     EventAggregator.GetEvent<DrawingLoadedEvent>().Publish(true);
@@ -449,7 +449,7 @@ namespace PLM_CAD_SWX
                             EventAggregator.GetEvent<SourceChanged>().Publish(false);
 
                             EventAggregator.GetEvent<DrawingLoadedEvent>().Publish(false);
-                            if (this.CompanySettings.PdmVersion == PdmVersion.SWXPDM)
+                            if (this.CompanySettings.PdmVersion == PdmVersion.SolidworksPdm)
                             {
                                 if (this.ComponentRepo.BaseComponent != null)
                                 {

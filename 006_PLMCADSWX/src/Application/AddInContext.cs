@@ -8,6 +8,7 @@ using Microsoft.Win32;
 using PLM_CAD.Core.Models;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swpublished;
+using Unity;
 using Component = PLM_CAD.Core.Models.Components.Component;
 
 namespace PLM_CAD_SWX.Application
@@ -141,7 +142,7 @@ namespace PLM_CAD_SWX.Application
 
             // The ProgID passed to AddControl must match the one registered for the task pane
             // control, or the cast or creation fails.
-            TaskPane taskPane = (TaskPane)Taskpaneview.AddControl("CynoviaLabs.swAddinTaskPaneV2", ""); // Register our addon
+            TaskPane taskPane = (TaskPane)Taskpaneview.AddControl(TaskPane.QUADARO_SW_ADDIN_PROGID, ""); // Register our addon
 
             taskPane.BackColor = System.Drawing.Color.Transparent;
             taskPane.BorderStyle = System.Windows.Forms.BorderStyle.None;
@@ -193,6 +194,9 @@ namespace PLM_CAD_SWX.Application
         {
             try
             {
+                // The handlers on the application's events go with the add-in.
+                Application?.Container?.Resolve<PLM_CAD.Core.Models.Components.IComponentManager>().DettachEventHandlers();
+
                 // Destroy UI
                 DestroyUI();
 

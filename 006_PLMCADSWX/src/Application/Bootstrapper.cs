@@ -36,6 +36,24 @@ namespace PLM_CAD_SWX.Application
             return this.Container.Resolve<Shell>();
         }
 
+        /// <summary>
+        /// Registers the running SOLIDWORKS application, which the SOLIDWORKS services take in
+        /// their constructors.
+        /// </summary>
+        protected override void ConfigureContainer()
+        {
+            base.ConfigureContainer();
+            this.Container.RegisterInstance(SOLIDWORKS);
+        }
+
+        /// <summary>
+        /// Shows the shell inside the task pane.
+        /// </summary>
+        protected override void InitializeShell()
+        {
+            this.shellHost.Child = (UIElement)this.Shell;
+        }
+
         public Bootstrapper(ElementHost shellHost, SldWorks solidWorks, CultureInfo cultureInfo = null)
         {
             // Ensures you have an Application instance before you try to use it

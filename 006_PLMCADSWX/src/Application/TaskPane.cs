@@ -1,10 +1,7 @@
-using PLM_CAD_SWX.Containerization;
 using SolidWorks.Interop.sldworks;
 using System.Runtime.InteropServices;
 using System.Drawing;
 using System.Windows.Interop;
-using PLM_CAD_SWX.Services.Document;
-using PLM_CAD_SWX.Services;
 
 namespace PLM_CAD_SWX.Application
 {

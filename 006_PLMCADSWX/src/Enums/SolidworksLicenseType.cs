@@ -1,5 +1,6 @@
 using PLM_CAD.Core.Enum_e;
 using System.ComponentModel;
+using PLM_CAD.Core.Infrastructure.Extensions;
 
 namespace PLM_CAD_SWX.Enums {
     /// <summary>

@@ -1,9 +1,7 @@
 using PLM_CAD.Core.Models;
 using PLM_CAD.Core.Models.Components;
-using PLM_CAD.Core.Models.Components.Metadata;
 using PLM_CAD.Core.Models.Settings;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Core.Utility;
 using PLM_CAD.Core.ViewModels;
 using PLM_CAD_SWX.Models;
 using PLM_CAD_SWX.Models.Documents;

@@ -1,7 +1,6 @@
 using NLog;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Events;
 using Prism.Events;
 using PLM_CAD_SWX.Models.Documents;
 using SolidWorks.Interop.sldworks;
@@ -10,7 +9,6 @@ using System;
 using System.IO;
 using Unity;
 using UIViewModels = PLM_CAD.Core.ViewModels;
-using Utility = PLM_CAD.Core.Utility.Utility;
 using IComponent = PLM_CAD.Core.Models.Components.IComponent;
 
 namespace PLM_CAD_SWX.Extensions
@@ -28,11 +26,11 @@ namespace PLM_CAD_SWX.Extensions
         {
             switch (component2.GetSWType())
             {
-                case DocumentType.ASSEMBLY:
+                case DocumentType.Assembly:
                     return new SolidworksAssembly(parent, component2, feature, container);
-                case DocumentType.DRAWING:
+                case DocumentType.Drawing:
                     return new SolidworksDrawing(parent, component2, feature, container);
-                case DocumentType.PART:
+                case DocumentType.Part:
                     return new SolidworksPart(parent, component2, feature, container);
             }
             throw new NotSupportedException();
@@ -56,24 +54,24 @@ namespace PLM_CAD_SWX.Extensions
         public static DocumentType GetSwTypeFromPath(string path)
         {
             // The extension comparison ignores case. A path with no extension or an unknown
-            // extension maps to UNKNOWN.
+            // extension maps to None.
             switch (System.IO.Path.GetExtension(path).ToUpper())
             {
                 case ".SLDPRT":
-                    return DocumentType.PART;
+                    return DocumentType.Part;
                 case ".SLDASM":
-                    return DocumentType.ASSEMBLY;
+                    return DocumentType.Assembly;
                 case ".SLDDRW":
-                    return DocumentType.DRAWING;
+                    return DocumentType.Drawing;
             }
-            return DocumentType.UNKNOWN;
+            return DocumentType.None;
         }
 
         public static DocumentType GetSWType(this IComponent2 comp)
         {
             // The path is tried first. When it gives no answer, the loaded model is asked instead.
             var type = GetSwTypeFromPath(comp.GetPathName());
-            if (type == DocumentType.UNKNOWN)
+            if (type == DocumentType.None)
             {
                 return comp.GetSWTypeWhenPathIsNull();
             }
@@ -86,10 +84,10 @@ namespace PLM_CAD_SWX.Extensions
             if (model != null)
             {
                 // The cast assumes the enum values line up with the CAD tool's document type
-                // codes. Without a loaded model the result is UNKNOWN.
+                // codes. Without a loaded model the result is None.
                 return (DocumentType)model.GetType();
             }
-            return DocumentType.UNKNOWN;
+            return DocumentType.None;
         }
     }
 }

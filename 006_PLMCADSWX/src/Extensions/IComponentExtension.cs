@@ -7,6 +7,7 @@ using System;
 using System.Linq;
 using PLM_CAD.Core.Repositories;
 using System.Collections.Concurrent;
+using Configuration = SolidWorks.Interop.sldworks.Configuration;
 
 namespace PLM_CAD_SWX.Extensions
 {
@@ -129,7 +130,7 @@ namespace PLM_CAD_SWX.Extensions
                     }
                     else
                     {
-                        if (((SolidworksDocument)comp.Parent?.Document).Type == DocumentType.SolidworksLightweightAssembly)
+                        if (((SolidworksDocument)comp.Parent?.Document).Type == DocumentType.Assembly)
                         {
                             var activeAssembly = ((SolidworksPhysicalComponent)comp).GetParentAssembly(comp);
                             if (activeAssembly != null)

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Unity;
+using Configuration = SolidWorks.Interop.sldworks.Configuration;
 
 namespace PLM_CAD_SWX.Extensions
 {
@@ -51,14 +52,14 @@ namespace PLM_CAD_SWX.Extensions
             {
                 case swDocumentTypes_e.swDocASSEMBLY:
                 case swDocumentTypes_e.swDocIMPORTED_ASSEMBLY:
-                    return DocumentType.SolidworksAssembly;
+                    return DocumentType.Assembly;
                 case swDocumentTypes_e.swDocDRAWING:
                 case swDocumentTypes_e.swDocSDM:
                 case swDocumentTypes_e.swDocLAYOUT:
-                    return DocumentType.SolidworksDrawing;
+                    return DocumentType.Drawing;
                 case swDocumentTypes_e.swDocNONE:
                 default:
-                    return DocumentType.SolidworksPart;
+                    return DocumentType.Part;
             }
         }
 

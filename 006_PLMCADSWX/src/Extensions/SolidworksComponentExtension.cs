@@ -63,7 +63,7 @@ namespace PLM_CAD_SWX.Extensions
                             }
                         }
                         
-                        if (doc.Type == DocumentType.SolidworksPart)
+                        if (doc.Type == DocumentType.Part)
                         {
                             foreach (var comp in doc.ComponentInstances)
                             {
@@ -73,7 +73,7 @@ namespace PLM_CAD_SWX.Extensions
                                 }
                             }
                         }
-                        else if (doc.Type == DocumentType.SolidworksAssembly)
+                        else if (doc.Type == DocumentType.Assembly)
                         {
                             foreach (var comp in doc.ComponentInstances)
                             {

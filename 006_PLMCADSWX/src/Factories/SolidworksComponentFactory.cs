@@ -6,7 +6,6 @@ using PLM_CAD.Core.Repositories;
 using PLM_CAD.Core.Factories;
 using PLM_CAD.Core.Models;
 using SolidWorks.Interop.sldworks;
-using PLM_CAD.Core.Models.Settings.Company;
 
 namespace PLM_CAD_SWX.Factories
 {

@@ -9,9 +9,9 @@ namespace PLM_CAD_SWX.Models.Documents
     public class FolderDocument : SolidworksDocument
     {
         /// <summary>
-        /// Defaults to the FOLDER type with no model document and an empty path.
+        /// Defaults to the Folder type with no model document and an empty path.
         /// </summary>
-        public FolderDocument(IUnityContainer container, string path = "", DocumentType type = DocumentType.FOLDER, IModelDoc2 modelDoc = null) : base(modelDoc, type, container, path)
+        public FolderDocument(IUnityContainer container, string path = "", DocumentType type = DocumentType.Folder, IModelDoc2 modelDoc = null) : base(modelDoc, type, container, path)
         {
 
 

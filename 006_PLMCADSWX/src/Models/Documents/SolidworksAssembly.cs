@@ -1,11 +1,7 @@
-using PLM_CAD.Core.DataAccess;
 using PLM_CAD.Core.Events;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.CynoviaPdm;
-using PLM_CAD.Core.Models.Edrawings.Metadata;
-using PLM_CAD.Core.RestServices;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Core.Services;
 using Prism.Events;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
@@ -18,13 +14,10 @@ using System.Windows.Threading;
 using PLM_CAD_SWX.Extensions;
 using PLM_CAD.Core.WPF.Events;
 using PLM_CAD_SWX.Factories;
-using PRISM_CADIntegration.DataAccess;
 using NLog.Targets.Wrappers;
 using PLM_CAD.Core.Models.Suppliers;
-using PLM_CAD_SWX.Services;
 using System.Security.AccessControl;
 using System.Security.Principal;
-using PLM_CAD.Core.PdmWebServices;
 using Unity;
 using IComponent = PLM_CAD.Core.Models.Components.IComponent;
 using IConfiguration = PLM_CAD.Core.Models.Components.IConfiguration;
@@ -152,6 +145,33 @@ namespace PLM_CAD_SWX.Models.Documents
         public override void Close()
         {
             base.Close();
+        }
+
+        /// <summary>
+        /// Adds the assembly's own handlers to those of a part or assembly.
+        /// </summary>
+        public override void AttachEventHandlers()
+        {
+            base.AttachEventHandlers();
+            if (this.AssemblyDoc != null)
+            {
+                this.AssemblyDoc.ComponentConfigurationChangeNotify += AssemblyDoc_ComponentConfigurationChangeNotify;
+                this.AssemblyDoc.AddItemNotify += SwAssemblyDoc_AddItemNotify;
+                this.AssemblyDoc.ComponentStateChangeNotify2 += SwAssemblyDoc_ComponentStateChangeNotify2;
+                this.AssemblyDoc.LoadFromStorageNotify += SwAssemblyDoc_LoadFromStorageNotify;
+            }
+        }
+
+        public override void DetachEventHandlers()
+        {
+            base.DetachEventHandlers();
+            if (this.AssemblyDoc != null)
+            {
+                this.AssemblyDoc.ComponentConfigurationChangeNotify -= AssemblyDoc_ComponentConfigurationChangeNotify;
+                this.AssemblyDoc.AddItemNotify -= SwAssemblyDoc_AddItemNotify;
+                this.AssemblyDoc.ComponentStateChangeNotify2 -= SwAssemblyDoc_ComponentStateChangeNotify2;
+                this.AssemblyDoc.LoadFromStorageNotify -= SwAssemblyDoc_LoadFromStorageNotify;
+            }
         }
 
         /// <summary>

@@ -1,15 +1,9 @@
-using Cynovia.Properties;
 using PLM_CAD.Core.Events;
-using PLM_CAD.Core.Events.DataEvents;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.CynoviaPdm;
-using PLM_CAD.Core.Models.Edrawings.Metadata;
 using PLM_CAD.Core.Models.Suppliers;
-using PLM_CAD.Core.Services;
 using PLM_CAD_SWX.Extensions;
 using PLM_CAD_SWX.Factories;
-using PLM_CAD_SWX.Models.Metadata;
-using PLM_CAD_SWX.Services;
 using Prism.Events;
 using Prism.Mvvm;
 using SolidWorks.Interop.sldworks;
@@ -20,7 +14,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using PLM_CAD.Core.WPF.Events;
-using PLM_CAD.Core.ManagementTool.Components;
 using System.Windows.Forms;
 using System.Security.Policy;
 using System.Security.AccessControl;
@@ -312,7 +305,7 @@ namespace PLM_CAD_SWX.Models.Documents
             {
                 this.Document.IsComponentLightWeight = this.GetSolidworksLightweightState(state);
                 Document.UpdateLightWeightStatus(this.Document.IsComponentLightWeight);
-                if (this.CompanySettings.PdmVersion == PdmVersion.AutodeskVault && this.Document.PdmFile != null)
+                if (this.CompanySettings.PdmVersion == PdmVersion.SolidworksPdm && this.Document.PdmFile != null)
                 {
                     Document.PdmFile.UpdateIsPdmFile();
                 }

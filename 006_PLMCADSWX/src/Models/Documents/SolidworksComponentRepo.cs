@@ -9,7 +9,6 @@ using PLM_CAD.Core.Repositories;
 using PLM_CAD.Core.Models.Components;
 using System.IO;
 using System.Windows;
-using PLM_CAD_SWX.Models.Metadata;
 using Unity.Lifetime;
 using PLM_CAD.Core.Models.CynoviaPdm;
 
@@ -69,11 +68,11 @@ namespace PLM_CAD_SWX.Models.Documents
 
                 // The close steps run on the UI thread at Send priority, one after another,
                 // because the tree and its collections are bound to the WPF UI.
-                Application.Current.Dispatcher.Invoke(new System.Action(() => { BaseComponent.Close(); }),
+                System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() => { BaseComponent.Close(); }),
                     System.Windows.Threading.DispatcherPriority.Send);
-                Application.Current.Dispatcher.Invoke(new System.Action(() => { CloseAll(); }),
+                System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() => { CloseAll(); }),
                     System.Windows.Threading.DispatcherPriority.Send);
-                Application.Current.Dispatcher.Invoke(new System.Action(() => {   ClearDocuments(); }),
+                System.Windows.Application.Current.Dispatcher.Invoke(new System.Action(() => {   ClearDocuments(); }),
                     System.Windows.Threading.DispatcherPriority.Send);
                 Solidworks.CloseDoc(""); //this closes the active file without trying to save it
             }

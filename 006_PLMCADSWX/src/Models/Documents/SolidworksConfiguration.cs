@@ -1,11 +1,8 @@
 using PLM_CAD.Core.Models.Components;
-using PLM_CAD.Core.Tasks;
 using PLM_CAD.Core.ViewModels;
 using PLM_CAD.Core;
 using PLM_CAD.Core.Helpers;
-using PLM_CAD.Core.MessageQueue;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Core.Repositories.Files;
 using PLM_CAD_SWX.Extensions;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
@@ -14,9 +11,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Threading.Tasks;
 using Unity;
-using static PLM_CAD.Core.Tasks.UpdateTask;
 using System.Reflection;
-using GraphQL.Common.Request;
 using Newtonsoft.Json.Linq;
 using System.IO;
 using System.Diagnostics;
@@ -26,14 +21,12 @@ using PLM_CAD.Core.Models;
 using Configuration = SolidWorks.Interop.sldworks.Configuration;
 using IConfiguration = SolidWorks.Interop.sldworks.IConfiguration;
 using IComponent = PLM_CAD.Core.Models.Components.IComponent;
-using PlmApi.Client.Fody;
 using PLM_CAD;
 using PLM_CAD.Core.ClientExtension;
 using System.Windows.Media;
 using Newtonsoft.Json;
 using SolidWorks.Interop.swpublished;
 using System.Security.Policy;
-using PLM_CAD.Core.Log;
 using PLM_CAD.Core.Enums;
 
 namespace PLM_CAD_SWX.Models.Documents
@@ -84,9 +77,7 @@ namespace PLM_CAD_SWX.Models.Documents
                         // If the feature name has no '-', index is -1 and Substring throws; a name
                         // ending in "-1" yields the text before the dash.
                         var index = displayName.LastIndexOf('-');
-                        // This drops one extra character before the last '-' as well, unlike the
-                        // branch below; "Bracket-1" would give "Brack" here but "Bracket" there.
-                        Metadata.Name = displayName.Substring(0, index - 1);
+                        Metadata.Name = displayName.Substring(0, index);
                     }
                     else
                     {

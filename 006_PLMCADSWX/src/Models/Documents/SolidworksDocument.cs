@@ -18,6 +18,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using Unity;
 using IConfiguration = PLM_CAD.Core.Models.Components.IConfiguration;
+using Configuration = SolidWorks.Interop.sldworks.Configuration;
 
 namespace PLM_CAD_SWX.Models.Documents
 {
@@ -114,7 +115,7 @@ namespace PLM_CAD_SWX.Models.Documents
             {
                this.PdmFile = new CynoviaPdmFile(this, this.PdmManager);
             }
-            else if (CompanySettings.PdmVersion == PdmVersion.CynoviaPdmOcx)
+            else if (CompanySettings.PdmVersion == PdmVersion.SolidworksPdm)
             {
                 EventAggregator.GetEvent<SOLIDWORKSPdmFileOpened>().Publish(this);
             }
@@ -200,7 +201,7 @@ namespace PLM_CAD_SWX.Models.Documents
         {
             var resolvedConfigName = configName;
             var swConfig = (Configuration)this.ModelDoc.GetConfigurationByName(configName);
-            var compPartName = CustomPropertiesManager.GetResolvedPropertyName(CustomPropertyField.CompPartName);
+            var compPartName = CustomPropertiesManager.GetResolvedPropertyName(CustomPropertyField.Name);
             var val = string.Empty;
             var resVal = string.Empty;
             int status = swConfig.CustomPropertyManager.Get6(compPartName, false, out val, out resVal, out _, out _);
@@ -243,12 +244,12 @@ namespace PLM_CAD_SWX.Models.Documents
                 // handler fires against a released COM object.
                 instance.DetachEventHandlers();
 
-                if (this.Type == DocumentType.PART) //Set to null if we unload to allow garbage collection.
+                if (this.Type == DocumentType.Part) //Set to null if we unload to allow garbage collection.
                 {
                     ((SolidworksPart)instance).PartDoc = null;
                 }
 
-                if (this.Type == DocumentType.ASSEMBLY)
+                if (this.Type == DocumentType.Assembly)
                 {
                     ((SolidworksAssembly)instance).AssemblyDoc = null;
                 }
@@ -266,12 +267,12 @@ namespace PLM_CAD_SWX.Models.Documents
 
             foreach (var instance in ComponentInstances)
             {
-                if (this.Type == DocumentType.PART)
+                if (this.Type == DocumentType.Part)
                 {
                     ((SolidworksPart)instance).PartDoc = ModelDoc as PartDoc;
                 }
 
-                if (this.Type == DocumentType.ASSEMBLY)
+                if (this.Type == DocumentType.Assembly)
                 {
                     ((SolidworksAssembly)instance).AssemblyDoc = ModelDoc as AssemblyDoc;
                 }
@@ -536,7 +537,7 @@ namespace PLM_CAD_SWX.Models.Documents
 
                     try
                     {
-                        if (this.CompanySettings.PdmVersion == PdmVersion.CynoviaPdmOcx)
+                        if (this.CompanySettings.PdmVersion == PdmVersion.SolidworksPdm)
                         {
                             //Try renaming on the server first.
                             IEdmVault8 vault1 = (IEdmVault8)new EdmVault5Class();
@@ -571,11 +572,11 @@ namespace PLM_CAD_SWX.Models.Documents
                     {
                         Logger.Error($"Exception Renaming and Deleting file: {ex.Message} StackTrace: {ex.StackTrace}");
                     }
-                    // The drawing is reopened at the old path even after a successful rename, so
-                    // the reopen can fail and is only logged by OpenDrawing.
+                    // The drawing is reopened at its new path, or at the old one when the rename
+                    // failed.
                     if (isDrawingOpen)
                     {
-                        OpenDrawing(drawingPath);
+                        OpenDrawing(File.Exists(newDrawingPath) ? newDrawingPath : drawingPath);
                     }
                 }
                 else
@@ -628,6 +629,17 @@ namespace PLM_CAD_SWX.Models.Documents
         public override void RemoveReadOnly()
         {
             ModelDoc?.SetReadOnlyState(false);
+        }
+
+        /// <summary>
+        /// Closes the document's window in SOLIDWORKS; a document that is not loaded is left alone.
+        /// </summary>
+        public void Close()
+        {
+            if (ModelDoc != null)
+            {
+                SolidworksApp.CloseDoc(ModelDoc.GetTitle());
+            }
         }
 
         

@@ -23,5 +23,16 @@ namespace PLM_CAD_SWX.Models.Documents
         }
 
         public override bool ExcludeFromBOM => true;
+
+        /// <summary>
+        /// A drawing in the tree gets no document of its own (Document stays unset), so the
+        /// document handlers of parts and assemblies would fail for it; none is attached.
+        /// </summary>
+        public override void AttachEventHandlers()
+        {
+        }
+        public override void DetachEventHandlers()
+        {
+        }
     }
 }

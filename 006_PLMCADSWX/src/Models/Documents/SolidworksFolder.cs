@@ -1,5 +1,6 @@
 using PLM_CAD.Core.Enum_e;
 using PLM_CAD.Core.Models.Components;
+using PLM_CAD.Core.ViewModels;
 using PLM_CAD_SWX.Extensions;
 using SolidWorks.Interop.sldworks;
 using Unity;
@@ -36,7 +37,7 @@ namespace PLM_CAD_SWX.Models.Documents
                 AssemblyRowData.ExpanderVisible = true;
             }
         }
-        public string Name { get => name; set => SetProperty(ref name, value); }
+        public override string Name { get => name; set => SetProperty(ref name, value); }
         public override bool ExcludeFromBOM => true;
         /// <summary>
         /// Folders raise no component events, so attaching and detaching do nothing.

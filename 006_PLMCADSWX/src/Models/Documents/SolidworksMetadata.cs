@@ -12,6 +12,7 @@ using PLM_CAD_SWX.Extensions;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
 using NLog;
+using Unity;
 using CustomPropertyType = PLM_CAD_SWX.Extensions.CustomPropertyType;
 using IConfiguration = PLM_CAD.Core.Models.Components.IConfiguration;
 using Configuration = SolidWorks.Interop.sldworks.Configuration;
@@ -40,6 +41,18 @@ namespace PLM_CAD_SWX.Models.Documents
         private string revision;
         private string workflowState;
 
+        /// <summary>
+        /// Metadata of a configuration of the model: the file's custom properties follow the
+        /// Specifications collection, and choosing a category rebuilds that collection.
+        /// </summary>
+        public SolidworksMetadata(IModelDoc2 modelDoc, IUnityContainer container, IConfiguration configuration) : base(container, configuration)
+        {
+            Logger = LogManager.GetCurrentClassLogger();
+            SldwrksPart = modelDoc;
+            Specifications.CollectionChanged += Specifications_CollectionChanged;
+            CategoryChanged += CategoryChangedEventHandler;
+        }
+
         public string LocalPath => SldwrksPart.GetPathName();
         /// <summary>
         /// The drawing path is assumed to sit beside the model with the same base name, so
@@ -47,8 +60,6 @@ namespace PLM_CAD_SWX.Models.Documents
         /// exists.
         /// </summary>
         public override string DrawingDocumentPath => Path.ChangeExtension(Configuration.Document.LocalPath, ".slddrw");
-        public override event EventHandler<Category> CategoryChanged;
-        public override event EventHandler<Category> TableCategoryChanged;
         public static void SpecificationValueChanged()
         {
         }
@@ -157,12 +168,11 @@ namespace PLM_CAD_SWX.Models.Documents
                 var customProperties = GetAllProperties(CustomPropertyType.Default);
                 if (customProperties != null)
                 {
-                    // Wrote is overwritten on each pass, so it reflects only the last property
-                    // read; a match earlier in the list does not by itself trigger the rewrite.
+                    // Any supported property read triggers the rewrite.
                     var wrote = false;
                     foreach (var customPropertyManager in customProperties)
                     {
-                        wrote = UpdateSupportedCustomPropertyByKey(customPropertyManager.Name, customPropertyManager.Value);
+                        wrote |= UpdateSupportedCustomPropertyByKey(customPropertyManager.Name, customPropertyManager.Value);
                     }
                     if (wrote)
                     {
@@ -391,19 +401,19 @@ namespace PLM_CAD_SWX.Models.Documents
                 // other fields are set.
                 if (SldwrksPart != null && ID != null && customPropertyManagerCOM != null)
                 {
-                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.ID, ID, customPropertyManagerCOM);
+                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Id, ID, customPropertyManagerCOM);
                     SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Cpn, Cpn, customPropertyManagerCOM);
                     SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Name, Name, customPropertyManagerCOM);
                     SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Category, Category.Name, customPropertyManagerCOM);
                     // An empty revision is written as a dash so the file property is never blank.
                     SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Revision, string.IsNullOrEmpty(Revision) ? "—" : Revision, customPropertyManagerCOM);
                     SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Status, EnumHelper.GetDescription(Status), customPropertyManagerCOM);
-                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.EID, EID, customPropertyManagerCOM);
-                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.LastReleasedRevision, LastReleasedRevision, customPropertyManagerCOM);
-                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.ECOApprovalDate, ECOApprovalDate, customPropertyManagerCOM);
-                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.ECOApprovers, ECOApprovers, customPropertyManagerCOM);
-                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.ECONumber, ECONumber, customPropertyManagerCOM);
-                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.ECOAuthor, ECOAuthor, customPropertyManagerCOM);
+                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.Eid, EID, customPropertyManagerCOM);
+                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.LastRevision, LastReleasedRevision, customPropertyManagerCOM);
+                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.EcoApprovalDate, ECOApprovalDate, customPropertyManagerCOM);
+                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.EcoApprovers, ECOApprovers, customPropertyManagerCOM);
+                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.EcoNumber, ECONumber, customPropertyManagerCOM);
+                    SaveCustomProperty(CustomPropertiesManager, CustomPropertyField.EcoAuthor, ECOAuthor, customPropertyManagerCOM);
 
                     if (Family != null)
                     {
@@ -469,8 +479,8 @@ namespace PLM_CAD_SWX.Models.Documents
                 {
                     // Each field is removed from this object's supported-property set before its
                     // file property is deleted, so both sides are emptied together.
-                    RemoveSupportedCustomPropertyByField(CustomPropertyField.ID);
-                    ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.ID, customPropertyManagerCOM);
+                    RemoveSupportedCustomPropertyByField(CustomPropertyField.Id);
+                    ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Id, customPropertyManagerCOM);
                     RemoveSupportedCustomPropertyByField(CustomPropertyField.Cpn);
                     ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Cpn, customPropertyManagerCOM);
                     RemoveSupportedCustomPropertyByField(CustomPropertyField.Name);
@@ -481,12 +491,12 @@ namespace PLM_CAD_SWX.Models.Documents
                     ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Revision, customPropertyManagerCOM);
                     RemoveSupportedCustomPropertyByField(CustomPropertyField.Status);
                     ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Status, customPropertyManagerCOM);
-                    RemoveSupportedCustomPropertyByField(CustomPropertyField.EID);
-                    ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.EID, customPropertyManagerCOM);
+                    RemoveSupportedCustomPropertyByField(CustomPropertyField.Eid);
+                    ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Eid, customPropertyManagerCOM);
                     RemoveSupportedCustomPropertyByField(CustomPropertyField.Family);
                     ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.Family, customPropertyManagerCOM);
-                    RemoveSupportedCustomPropertyByField(CustomPropertyField.LastReleasedRevision);
-                    ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.LastReleasedRevision, customPropertyManagerCOM);
+                    RemoveSupportedCustomPropertyByField(CustomPropertyField.LastRevision);
+                    ClearCustomProperty(CustomPropertiesManager, CustomPropertyField.LastRevision, customPropertyManagerCOM);
                     // Deleted properties stay in the file on disk until a save, which is why the
                     // save is optional here but usually done.
                     if (shouldSaveToFile)
@@ -530,16 +540,16 @@ namespace PLM_CAD_SWX.Models.Documents
                 {
                     // This list also removes the PLMPN name, which the current-format clear does
                     // not touch.
-                    ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.ID, customPropertyManagerCOM);
+                    ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.Id, customPropertyManagerCOM);
                     ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.Cpn, customPropertyManagerCOM);
                     ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.Name, customPropertyManagerCOM);
                     ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.PLMPN, customPropertyManagerCOM);
                     ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.Category, customPropertyManagerCOM);
                     ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.Revision, customPropertyManagerCOM);
                     ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.Status, customPropertyManagerCOM);
-                    ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.EID, customPropertyManagerCOM);
+                    ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.Eid, customPropertyManagerCOM);
                     ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.Family, customPropertyManagerCOM);
-                    ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.LastReleasedRevision, customPropertyManagerCOM);
+                    ClearLegacyCustomProperty(CustomPropertiesManager, CustomPropertyField.LastRevision, customPropertyManagerCOM);
 
                     // Unlike ClearCustomProperties, this always saves the file.
                     try

@@ -2,7 +2,6 @@ using Microsoft.Win32;
 using NLog;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Events;
 using Prism.Events;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
@@ -13,9 +12,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Unity;
 using UIViewModels = PLM_CAD.Core.ViewModels;
-using Utility = PLM_CAD.Core.Utility.Utility;
 using PLM_CAD_SWX.Extensions;
-using PLM_CAD.Core.Models.Components.Metadata;
 using PLM_CAD.Core.ViewModels;
 using PLM_CAD.Core.Models;
 using Swx = SolidWorks.Interop.sldworks;
@@ -59,21 +56,21 @@ namespace PLM_CAD_SWX.Models.Documents
                 var val = false;
                 if (Parent != null)
                 {
-                    if(Parent.Document.Type == DocumentType.ASSEMBLY)
+                    if(Parent.Document.Type == DocumentType.Assembly)
                     {
-                        // The component is looked up by the feature's selection name. If no
-                        // component matches, the value stays false.
-                        var comp = ((SolidworksAssembly)Parent).AssemblyDoc.GetComponentByName(Feature.GetNameForSelection(out var _));
+                        // The component is looked up by the feature's name, its instance name. If
+                        // no component matches, the value stays false.
+                        var comp = ((SolidworksAssembly)Parent).AssemblyDoc.GetComponentByName(Feature.Name);
                         if (comp != null) { val = comp.ExcludeFromBOM; }
                     }
-                    else if(Parent.Document.Type == DocumentType.FOLDER)
+                    else if(Parent.Document.Type == DocumentType.Folder)
                     {
                         // A folder parent holds no assembly document itself, so the search climbs
                         // to the nearest enclosing assembly.
                         SolidworksAssembly parentAsm = this.GetParentAssembly(this);
                         if(parentAsm != null)
                         {
-                            var comp = parentAsm.AssemblyDoc.GetComponentByName(Feature.GetNameForSelection(out var _));
+                            var comp = parentAsm.AssemblyDoc.GetComponentByName(Feature.Name);
                             if (comp != null) { val = comp.ExcludeFromBOM; }
                         }
                     }
@@ -90,11 +87,11 @@ namespace PLM_CAD_SWX.Models.Documents
         /// </summary>
         public SolidworksAssembly GetParentAssembly(IComponent comp)
         {
-            if(comp.Parent.Document.Type == DocumentType.FOLDER)
+            if(comp.Parent.Document.Type == DocumentType.Folder)
             {
                  return GetParentAssembly(comp.Parent);
             }
-            else if(comp.Parent.Document.Type == DocumentType.ASSEMBLY)
+            else if(comp.Parent.Document.Type == DocumentType.Assembly)
             {
                 return (SolidworksAssembly)comp.Parent;
             }
@@ -118,12 +115,85 @@ namespace PLM_CAD_SWX.Models.Documents
             Name = ActiveConfiguration.Metadata.Name + InstanceId;
         }
 
+        /// <summary>
+        /// Attaches the handlers below to the part's or assembly's document (none while it is not
+        /// loaded); the handlers already attached are removed first, so a second call adds none.
+        /// </summary>
         public override void AttachEventHandlers()
         {
+            DetachEventHandlers();
+            if ((this as SolidworksPart)?.PartDoc is PartDoc part)
+            {
+                part.ActiveConfigurationChangedPostNotify += PartDoc_ActiveConfigurationChangedPostNotify;
+                part.ConfigurationChangeNotify += PartDoc_ConfigurationChangeNotify;
+                part.SuppressionStateChangeNotify += PartDoc_SuppressionStateChangeNotify;
+                part.AddCustomPropertyNotify += PartDoc_AddCustomPropertyNotify;
+                part.ChangeCustomPropertyNotify += PartDoc_ChangeCustomPropertyNotify;
+                part.DeleteCustomPropertyNotify += PartDoc_DeleteCustomPropertyNotify;
+                part.ClearSelectionsNotify += SwModelClearSelectionsNotify;
+                part.UserSelectionPostNotify += SwModelUserSelectionPostNotify;
+                part.DeleteItemNotify += swModel_DeleteItemNotify;
+                part.RenameItemNotify += swModel_RenameItemNotify;
+                part.FileSavePostNotify += SwModelDoc_FileSavePostNotify;
+                part.SaveToStorageNotify += swModelDoc_SaveToStorageNotify;
+                part.LoadFromStorageNotify += SwModel_LoadFromStorageNotify;
+                part.DestroyNotify2 += SwModelDoc_DestroyNotify2;
+            }
+            else if ((this as SolidworksAssembly)?.AssemblyDoc is AssemblyDoc assembly)
+            {
+                assembly.ActiveConfigurationChangedPostNotify += PartDoc_ActiveConfigurationChangedPostNotify;
+                assembly.ConfigurationChangeNotify += PartDoc_ConfigurationChangeNotify;
+                assembly.SuppressionStateChangeNotify += PartDoc_SuppressionStateChangeNotify;
+                assembly.AddCustomPropertyNotify += PartDoc_AddCustomPropertyNotify;
+                assembly.ChangeCustomPropertyNotify += PartDoc_ChangeCustomPropertyNotify;
+                assembly.DeleteCustomPropertyNotify += PartDoc_DeleteCustomPropertyNotify;
+                assembly.ClearSelectionsNotify += SwModelClearSelectionsNotify;
+                assembly.UserSelectionPostNotify += SwModelUserSelectionPostNotify;
+                assembly.DeleteItemNotify += swModel_DeleteItemNotify;
+                assembly.RenameItemNotify += swModel_RenameItemNotify;
+                assembly.FileSavePostNotify += SwModelDoc_FileSavePostNotify;
+                assembly.SaveToStorageNotify += swModelDoc_SaveToStorageNotify;
+                assembly.LoadFromStorageNotify += SwModel_LoadFromStorageNotify;
+                assembly.DestroyNotify2 += SwModelDoc_DestroyNotify2;
+            }
         }
 
         public override void DetachEventHandlers()
         {
+            if ((this as SolidworksPart)?.PartDoc is PartDoc part)
+            {
+                part.ActiveConfigurationChangedPostNotify -= PartDoc_ActiveConfigurationChangedPostNotify;
+                part.ConfigurationChangeNotify -= PartDoc_ConfigurationChangeNotify;
+                part.SuppressionStateChangeNotify -= PartDoc_SuppressionStateChangeNotify;
+                part.AddCustomPropertyNotify -= PartDoc_AddCustomPropertyNotify;
+                part.ChangeCustomPropertyNotify -= PartDoc_ChangeCustomPropertyNotify;
+                part.DeleteCustomPropertyNotify -= PartDoc_DeleteCustomPropertyNotify;
+                part.ClearSelectionsNotify -= SwModelClearSelectionsNotify;
+                part.UserSelectionPostNotify -= SwModelUserSelectionPostNotify;
+                part.DeleteItemNotify -= swModel_DeleteItemNotify;
+                part.RenameItemNotify -= swModel_RenameItemNotify;
+                part.FileSavePostNotify -= SwModelDoc_FileSavePostNotify;
+                part.SaveToStorageNotify -= swModelDoc_SaveToStorageNotify;
+                part.LoadFromStorageNotify -= SwModel_LoadFromStorageNotify;
+                part.DestroyNotify2 -= SwModelDoc_DestroyNotify2;
+            }
+            else if ((this as SolidworksAssembly)?.AssemblyDoc is AssemblyDoc assembly)
+            {
+                assembly.ActiveConfigurationChangedPostNotify -= PartDoc_ActiveConfigurationChangedPostNotify;
+                assembly.ConfigurationChangeNotify -= PartDoc_ConfigurationChangeNotify;
+                assembly.SuppressionStateChangeNotify -= PartDoc_SuppressionStateChangeNotify;
+                assembly.AddCustomPropertyNotify -= PartDoc_AddCustomPropertyNotify;
+                assembly.ChangeCustomPropertyNotify -= PartDoc_ChangeCustomPropertyNotify;
+                assembly.DeleteCustomPropertyNotify -= PartDoc_DeleteCustomPropertyNotify;
+                assembly.ClearSelectionsNotify -= SwModelClearSelectionsNotify;
+                assembly.UserSelectionPostNotify -= SwModelUserSelectionPostNotify;
+                assembly.DeleteItemNotify -= swModel_DeleteItemNotify;
+                assembly.RenameItemNotify -= swModel_RenameItemNotify;
+                assembly.FileSavePostNotify -= SwModelDoc_FileSavePostNotify;
+                assembly.SaveToStorageNotify -= swModelDoc_SaveToStorageNotify;
+                assembly.LoadFromStorageNotify -= SwModel_LoadFromStorageNotify;
+                assembly.DestroyNotify2 -= SwModelDoc_DestroyNotify2;
+            }
         }
 
         public void UpdatePath()
@@ -148,7 +218,7 @@ namespace PLM_CAD_SWX.Models.Documents
             {
                 // An assembly's children belong to the old configuration, so its row is collapsed
                 // and its children closed before the new configuration is loaded.
-                if (Document.Type == DocumentType.ASSEMBLY)
+                if (Document.Type == DocumentType.Assembly)
                 {
                     //This checks if the asm is open so it can close it;
                     if (AssemblyRowData.IsExpanded)
@@ -174,7 +244,7 @@ namespace PLM_CAD_SWX.Models.Documents
                 {
                     if (((SolidworksConfiguration)ActiveConfiguration).SldConfig.Name != ConfigurationName)
                     {
-                        if(Document.Type == DocumentType.ASSEMBLY)
+                        if(Document.Type == DocumentType.Assembly)
                         {
                             //This checks if the asm is open so it can close it;
                             if (AssemblyRowData.IsExpanded)

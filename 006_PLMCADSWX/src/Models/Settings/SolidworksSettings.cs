@@ -19,20 +19,20 @@ namespace PLM_CAD_SWX.Models.Settings
             this.Solidworks = solidworks;
         }
         /// <summary>
-        /// Follows the company PDM setting: SWXPDM when that vault type is configured, SOLIDWORKS
+        /// Follows the company PDM setting: SolidworksPdm when that vault type is configured, Solidworks
         /// otherwise.
         /// </summary>
         public override CADProgram CADProgram
         {
             get
             {
-                if (CompanySettings.PdmVersion == PdmVersion.SWXPDM)
+                if (CompanySettings.PdmVersion == PdmVersion.SolidworksPdm)
                 {
-                    return CADProgram.SWXPDM;
+                    return CADProgram.SolidworksPdm;
                 }
                 else
                 {
-                    return CADProgram.SOLIDWORKS;
+                    return CADProgram.Solidworks;
                 }
             }
         }

@@ -143,6 +143,8 @@ namespace PLM_CAD.Core.Models.CustomProperties
                     return "Volume";
                 case CustomPropertyField.WorkflowState:
                     return "WorkflowState";
+                case CustomPropertyField.PLMPN:
+                    return "PLMPN";
             }
             // A field with no built-in name yields null, which GetResolvedPropertyName passes on
             // to its caller.
@@ -246,6 +248,8 @@ namespace PLM_CAD.Core.Models.CustomProperties
                     return CustomPropertyField.Volume;
                 case "workflowstate":
                     return CustomPropertyField.WorkflowState;
+                case "plmpn":
+                    return CustomPropertyField.PLMPN;
             }
 
             // Unknown names give null, which lets ResolvePropertyField report no mapping.

@@ -159,6 +159,11 @@
             /// <summary>
             /// Part/Assy LastReleasedRevision field.
             /// </summary>
-            LastRevision
+            LastRevision,
+
+            /// <summary>
+            /// Legacy part number field, removed with the legacy custom properties.
+            /// </summary>
+            PLMPN
         }
     }
