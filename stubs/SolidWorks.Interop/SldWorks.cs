@@ -35,7 +35,9 @@ namespace SolidWorks.Interop.sldworks
         public object ActiveDoc => active;
 
         public bool SetAddinCallbackInfo(int ModuleHandle, object AddinCallbacks, int Cookie) { AddIn = AddinCallbacks; return true; }
-        public TaskpaneView CreateTaskpaneView3(object Bitmaps, string ToolTip) => new TaskpaneView();
+        /// <summary>The task pane views the add-ins created, which the host shows.</summary>
+        public List<TaskpaneView> TaskpaneViews { get; } = new List<TaskpaneView>();
+        public TaskpaneView CreateTaskpaneView3(object Bitmaps, string ToolTip) { var view = new TaskpaneView(); TaskpaneViews.Add(view); return view; }
         public void GetBuildNumbers2(out string BaseVersion, out string CurrentVersion, out string HotFixes) { BaseVersion = CurrentVersion = BuildNumber; HotFixes = ""; }
         public int GetCurrentLicenseType() => 0;
         public object GetDocuments() => docs.ToArray<object>();
