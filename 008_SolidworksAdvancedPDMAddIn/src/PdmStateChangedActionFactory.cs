@@ -1,5 +1,6 @@
 using GraphQLCodeGen.Types;
 using NLog;
+using PLM_CAD.Core.Models;
 using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.Pdm.StateMachine;
 using PLM_CAD.Core.Models.Release;
@@ -29,13 +30,13 @@ namespace SolidworksAdvancedPDMAdd_In
         {
             switch (action)
             {
-                case ToCynoviaActions.DraftECR:
-                    return async (IEnumerable<IComponent> comps, IReleaseManager releaseManager, ICompanySettings companySettings) => await DraftChangeOrder(ChangeOrderType.ECR, comps, releaseManager, companySettings);
-                case ToCynoviaActions.DraftECO:
+                case ToCynoviaActions.OpenDraftDco:
+                    return async (IEnumerable<IComponent> comps, IReleaseManager releaseManager, ICompanySettings companySettings) => await DraftChangeOrder(ChangeOrderType.DCO, comps, releaseManager, companySettings);
+                case ToCynoviaActions.OpenDraftEco:
                     return async (IEnumerable<IComponent> comps, IReleaseManager releaseManager, ICompanySettings companySettings) => await DraftChangeOrder(ChangeOrderType.ECO, comps, releaseManager, companySettings);
-                case ToCynoviaActions.UpdateCurrentFiles:
+                case ToCynoviaActions.UpdateComponent:
                     return async (IEnumerable<IComponent> comps, IReleaseManager releaseManager, ICompanySettings companySettings) => await UpdateComponentsInCynovia(comps, releaseManager, companySettings, false);
-                case ToCynoviaActions.UpdateCurrentProdFiles:
+                case ToCynoviaActions.UpdateComponentWithDocuments:
                     return async (IEnumerable<IComponent> comps, IReleaseManager releaseManager, ICompanySettings companySettings) => await UpdateComponentsInCynovia(comps, releaseManager, companySettings, true);
                 default:
                     // Thrown for any enum value without a case, including ones added later to
@@ -59,10 +60,10 @@ namespace SolidworksAdvancedPDMAdd_In
 
             await releaseManager.Save(new SaveInput()
             {
-                Vendor = PLM_CAD.Core.Enum_e.CADProgram.SolidWorks,
+                Vendor = PLM_CAD.Core.Enum_e.CADProgram.SolidworksPdm,
                 ShouldIncludeSourceFiles = false,
                 ShouldIncludeProductionFiles = includeProductionFiles,
-                FileExportLevel = FileExportLevel.AllTypes,
+                FileExportLevel = FileExportLevel.Release,
                 FileExportTypes = companySettings.ReleaseFileTypes.ToList(),
                 DocumentRevisions = docRevInfos,
             });
@@ -77,6 +78,7 @@ namespace SolidworksAdvancedPDMAdd_In
             {
                 Config = c.ActiveConfiguration,
                 Revision = c.ActiveConfiguration.Metadata.NextRevision,
+                Status = c.ActiveConfiguration.Metadata.Status,
             }).ToList();
             // The release name is derived by the release manager from the components with an empty
             // suffix.
@@ -85,10 +87,10 @@ namespace SolidworksAdvancedPDMAdd_In
             {
                 Name = releaseName,
                 Description = string.Empty,
-                Vendor = PLM_CAD.Core.Enum_e.CADProgram.SolidWorks,
+                Vendor = PLM_CAD.Core.Enum_e.CADProgram.SolidworksPdm,
                 ShouldIncludeSourceFiles = false,
                 ShouldIncludeProductionFiles = true,
-                FileExportLevel = FileExportLevel.AllTypes,
+                FileExportLevel = FileExportLevel.Release,
                 FileExportTypes = companySettings.ReleaseFileTypes.ToList(),
                 DocumentRevisions = docRevInfos,
             });

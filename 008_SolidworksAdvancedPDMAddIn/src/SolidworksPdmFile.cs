@@ -10,6 +10,7 @@ using System.Windows;
 using PLM_CAD.Core.Models.Pdm;
 using PLM_CAD.Core.Models.Components;
 using Prism.Mvvm;
+using PdmActor = PLM_CAD.Core.Models.Pdm.PdmActor;
 
 namespace SolidworksAdvancedPDMAdd_In
 {
@@ -192,16 +193,16 @@ namespace SolidworksAdvancedPDMAdd_In
                 // local path, ignoring case.
                 if (isFileLocked && lockPath.ToLowerInvariant() == localPath.ToLowerInvariant())
                 {
-                    return ComponentPdmState.LockedByMe;
+                    return ComponentPdmState.CheckedOut;
                 }
                 else if (isFileLocked && lockPath.ToLowerInvariant() != localPath.ToLowerInvariant())
                 {
                     Logger.Info($"File: {localPath} is checked out by another user Lock Path: {lockPath.ToLowerInvariant()}");
-                    return ComponentPdmState.LockedByOtherUser;
+                    return ComponentPdmState.Locked;
                 }
                 else if (!isFileLocked)
                 {
-                    return ComponentPdmState.Unlocked;
+                    return ComponentPdmState.CheckedIn;
                 }
                 else
                 {

@@ -20,7 +20,6 @@ using PLM_CAD.Core.Models.Pdm;
 using PLM_CAD.Core.Models.User;
 using PLM_CAD.Core.Models.Release;
 using PLM_CAD.Core.Repositories;
-using PLM_CAD.Core.IOC;
 
 using PLM_CAD_SWX;
 using PLM_CAD_SWX.Events;
@@ -30,6 +29,7 @@ using SolidworksAdvancedPDMAdd_In.Extensions;
 
 using GraphQLCodeGen.Types;
 using PLM_CAD.Core.Models.Settings;
+using IConfiguration = PLM_CAD.Core.Models.Components.IConfiguration;
 using PLM_CAD.Core.Models.Pdm.StateMachine;
 using NLog;
 using GraphQL;
@@ -62,6 +62,11 @@ namespace SolidworksAdvancedPDMAdd_In
         public IReleaseManager ReleaseManager { get; set; }
 
         public IPdmManager CynoviaPdmManager { get; set; }
+
+        /// <summary>
+        /// The SOLIDWORKS add-in's component manager, resolved by GetPluginObjects.
+        /// </summary>
+        public SolidworksComponentManager SolidworksComponentManager { get; set; }
 
         /// <summary>
         /// Backing field for Vault. CheckOut reads this field directly rather than the property, so
@@ -297,7 +302,7 @@ namespace SolidworksAdvancedPDMAdd_In
         /// re-pointed at the reopened documents, since handles held across the check-in are no
         /// longer usable.
         /// </summary>
-        public override Task CheckIn(IEnumerable<IConfiguration> configs, IUser user)
+        public override Task CheckIn(IEnumerable<IConfiguration> configs, IUser user = null)
         {
             try
             {
@@ -359,7 +364,7 @@ namespace SolidworksAdvancedPDMAdd_In
             return Task.CompletedTask;
         }
 
-        public override Task CheckOut(IEnumerable<IConfiguration> configs, IUser user)
+        public override Task CheckOut(IEnumerable<IConfiguration> configs, IUser user = null)
         {
             try
             {
@@ -626,12 +631,11 @@ namespace SolidworksAdvancedPDMAdd_In
                                         Vendor = ApplicationSettings.CADProgram,
                                         ShouldIncludeProductionFiles = true,
                                         ShouldIncludeSourceFiles = false,
-                                        FileExportLevel = FileExportLevel.PrimaryExports,
+                                        FileExportLevel = FileExportLevel.Release,
                                         FileExportTypes = new List<FileType>
                                         {
-                                            FileType.STEP_AP203,
-                                            FileType.STEP_AP214_RP,
-                                            FileType.PDF
+                                            FileType.Step,
+                                            FileType.Pdf
                                         },
                                         DocumentRevisions = new List<DocumentReleaseInfo>()
                                         {
@@ -763,12 +767,11 @@ namespace SolidworksAdvancedPDMAdd_In
                                 Vendor = ApplicationSettings.CADProgram,
                                 ShouldIncludeProductionFiles = true,
                                 ShouldIncludeSourceFiles = false,
-                                FileExportLevel = FileExportLevel.PrimaryExports,
+                                FileExportLevel = FileExportLevel.Release,
                                 FileExportTypes = new List<FileType>
                                 {
-                                    FileType.STEP_AP203,
-                                    FileType.STEP_AP214_RP,
-                                    FileType.PDF
+                                    FileType.Step,
+                                    FileType.Pdf
                                 },
                                 DocumentRevisions = new List<DocumentReleaseInfo>()
                                 {
@@ -892,7 +895,7 @@ namespace SolidworksAdvancedPDMAdd_In
             if (Company == null)
             {
                 Company = Container.Resolve<ICompany>();
-                Company.Settings.PdmVersion = PLM_CAD.Core.Models.CynoviaPdm.PdmVersion.solidworks;
+                Company.Settings.PdmVersion = PLM_CAD.Core.Models.CynoviaPdm.PdmVersion.SolidworksPdm;
             }
 
             if (GraphQlClient == null)

@@ -17,14 +17,14 @@ namespace SolidworksAdvancedPDMAdd_In
                 new PdmFileStateChangeToActionMap()
                 {
                     // Each entry pairs a from-state and to-state vault transition with the action
-                    // to run; both transitions here trigger the same state update in the service.
+                    // to run; both transitions here open a draft ECO in the service.
                     StatusChangedActionKey = new StatusChangedActionKey("Under Change", "Change Pending Approval"),
-                    MethodToInvoke = ToCynoviaActions.UpdateCynoviaState
+                    MethodToInvoke = ToCynoviaActions.OpenDraftEco
                 },
                 new PdmFileStateChangeToActionMap()
                 {
                     StatusChangedActionKey = new StatusChangedActionKey("Under Editing", "Waiting for Approval"),
-                    MethodToInvoke = ToCynoviaActions.UpdateCynoviaState
+                    MethodToInvoke = ToCynoviaActions.OpenDraftEco
                 }
             };
         }

@@ -1,4 +1,3 @@
-using CynoviaGraphQlClient;
 using EdmLib;
 using GraphQLCodeGen.Types;
 using Newtonsoft.Json;
@@ -7,7 +6,6 @@ using PLM_CAD.Core.Models.Components;
 using PLM_CAD.Core.Models.Pdm;
 using PLM_CAD.Core.Models.Pdm.StateMachine;
 using PLM_CAD_SWX;
-using PLM_CAD_SWX.Models.Components;
 using PLM_CAD_SWX.Models.Documents;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
@@ -18,8 +16,9 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Unity;
-using Configuration = GraphQLCodeGen.Types.Configuration;
-using ModelDocExtension = PLM_CAD_SWX.Extensions.ModelDocExtension;
+using Component = GraphQLCodeGen.Types.Component;
+using DocumentType = PLM_CAD.Core.Models.Components.DocumentType;
+using IConfiguration = PLM_CAD.Core.Models.Components.IConfiguration;
 
 namespace SolidworksAdvancedPDMAdd_In.Extensions
 {
@@ -35,7 +34,7 @@ namespace SolidworksAdvancedPDMAdd_In.Extensions
             solidworksPdmManager.Logger.Info($"SolidworksPdmFileRepository Component Info: id:{component.id} status:{component.status} prev status:{component.previousStatus}");
             // Only the first change order is considered, and an empty list means no action.
             ChangeOrder co = component.changeOrders.FirstOrDefault();
-            if (co != null && (co.status == ChangeOrderStatus.ACTIVE || co.archived == true))
+            if (co != null && (co.status == ChangeOrderStatus.OPEN || co.archived == true))
             // There is a valid change order
             {
                 solidworksPdmManager.Logger.Info(
@@ -55,10 +54,10 @@ namespace SolidworksAdvancedPDMAdd_In.Extensions
                 else
                 {
                     solidworksPdmManager.Logger.Info($"Swx File Info: id:{file.ActiveConfiguration.Metadata.ID} state:{pdm.State}");
-                    // The key combines whether the CO is closed, the vault state and the service
+                    // The key combines whether the CO is approved, the vault state and the service
                     // status, and IsValidAction decides from that combination.
                     CynoviaEcoActionKey actionKey = new CynoviaEcoActionKey(
-                        co.resolution == ChangeOrderResolution.CLOSED,
+                        co.resolution == ChangeOrderResolution.APPROVED,
                         pdm.State,
                         component.status.ToString());
                     if (solidworksPdmManager.IsValidAction(actionKey))
