@@ -1,10 +1,14 @@
-// Shared by the host examples: points the program at the servers' stand-in (stubs/CloudApi) through
-// the desktop config file, and starts the stand-in in this process when the file names none that answers.
+// Shared by the host examples: sends the program's log to the console, points the program at the servers'
+// stand-in (stubs/CloudApi) through the desktop config file, and starts the stand-in in this process when
+// the file names none that answers.
 using System;
 using System.IO;
 using System.Linq;
 using System.Net;
 using CloudApi;
+using NLog;
+using NLog.Config;
+using NLog.Targets;
 
 namespace Examples
 {
@@ -21,6 +25,9 @@ namespace Examples
 
         public static CloudApiConfig Start()
         {
+            var log = new LoggingConfiguration();
+            log.AddRuleForAllLevels(new ConsoleTarget("console"));
+            LogManager.Configuration = log;
             var url = File.Exists(path) ? File.ReadAllLines(path).Select(l => l.Split('=')).Where(s => s.Length > 1 && s[0].Trim() == "CynoviaClientBaseUrl").Select(s => s[1].Trim()).FirstOrDefault() : null;
             if (url != null && url.StartsWith("http://127.0.0.1:") && Answers(url))
             {

@@ -5,9 +5,6 @@
 using System;
 using System.IO;
 using EdmLib;
-using NLog;
-using NLog.Config;
-using NLog.Targets;
 using PLM_CAD_SWX.Application;
 using SolidWorks.Interop.sldworks;
 using SolidworksAdvancedPDMAdd_In;
@@ -19,11 +16,6 @@ namespace PdmHost
         [STAThread]
         public static int Main()
         {
-            // The add-ins' log goes to the console.
-            var log = new LoggingConfiguration();
-            log.AddRuleForAllLevels(new ConsoleTarget("console"));
-            LogManager.Configuration = log;
-
             using (Examples.CloudApiConfig.Start())
             {
                 Console.WriteLine("SOLIDWORKS add-in connected: " + new AddInContext().ConnectToSW(new SldWorks(), 1));

@@ -4,9 +4,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using NLog;
-using NLog.Config;
-using NLog.Targets;
 using PLM_CAD_SWX.Application;
 using SolidWorks.Interop.sldworks;
 using SolidWorks.Interop.swconst;
@@ -18,11 +15,6 @@ namespace SolidworksHost
         [STAThread]
         public static int Main()
         {
-            // The add-in's log goes to the console.
-            var log = new LoggingConfiguration();
-            log.AddRuleForAllLevels(new ConsoleTarget("console"));
-            LogManager.Configuration = log;
-
             using (Examples.CloudApiConfig.Start())
             {
                 var app = new SldWorks();

@@ -48,9 +48,6 @@ namespace PLM_CAD.Tests.Core
         public CoreManagersTests(CloudApiFixture cloud)
         {
             this.cloud = cloud;
-            var plmApi = new PlmApiClient();
-            plmApi.OpenWithToken("admin", DateTime.UtcNow.AddHours(1), out _);
-            plmApi.Initialize(cloud.Server.BaseUrl, "admin");
             container.RegisterSingleton<IEventAggregator, EventAggregator>();
             container.RegisterSingleton<IMixPanelClient, MixPanelClient>();
             container.RegisterSingleton<IReleaseManager, ReleaseManager>();
@@ -58,7 +55,7 @@ namespace PLM_CAD.Tests.Core
             container.RegisterSingleton<IComponentRepo, Repo>();
             container.RegisterInstance<ICynoviaGraphQlClient>(cloud.Core());
             container.RegisterInstance<IGatewayClient>(cloud.Gateway());
-            container.RegisterInstance<IPlmApiClient>(plmApi);
+            container.RegisterInstance<IPlmApiClient>(cloud.PlmApi(DateTime.UtcNow.AddHours(1)));
         }
 
         private async Task<CreateComponentOutput> NewPart(string name) =>

@@ -1,12 +1,11 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Abstractions;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
 using PLM_CAD.Core.Models.Pdm;
+using PLM_CAD.Tests.Libs;
 using Xunit;
 
 namespace PLM_CAD.Tests.Core
@@ -16,28 +15,10 @@ namespace PLM_CAD.Tests.Core
         [Fact]
         public async Task UploadedFilesDownloadOverLocalCopiesAndAFailedDownloadTouchesNone()
         {
-            // Storage URLs answered on this machine: a PUT keeps the body, a GET returns it or 404.
-            var blobs = new ConcurrentDictionary<string, byte[]>();
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            string url = $"http://127.0.0.1:{((IPEndPoint)probe.LocalEndpoint).Port}/";
-            probe.Stop();
-            var listener = new HttpListener();
-            listener.Prefixes.Add(url);
-            listener.Start();
-            _ = Task.Run(async () =>
-            {
-                while (listener.IsListening)
-                {
-                    var context = await listener.GetContextAsync();
-                    var body = new MemoryStream();
-                    context.Request.InputStream.CopyTo(body);
-                    if (context.Request.HttpMethod == "PUT") blobs[context.Request.Url.AbsolutePath] = body.ToArray();
-                    else if (blobs.TryGetValue(context.Request.Url.AbsolutePath, out var data)) context.Response.OutputStream.Write(data, 0, data.Length);
-                    else context.Response.StatusCode = 404;
-                    context.Response.Close();
-                }
-            });
+            // The cloud stand-in's storage: a PUT to an upload URL it handed out keeps the body, a GET returns it or 404.
+            using var cloud = new CloudApiFixture();
+            cloud.Server.Store.Uploads["a/1"] = new JObject();
+            string url = cloud.Server.BaseUrl + "files/";
 
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
@@ -46,21 +27,20 @@ namespace PLM_CAD.Tests.Core
             try
             {
                 File.WriteAllText(source, "part");
-                await files.UploadFilesParallel(new List<(string, string)> { (source, url + "a?sig=1") });
+                await files.UploadFilesParallel(new List<(string, string)> { (source, url + "a/1?sig=1") });
 
                 Directory.CreateDirectory(Path.GetDirectoryName(target));
                 File.WriteAllText(target, "old");
                 File.SetAttributes(target, FileAttributes.ReadOnly);
-                await Assert.ThrowsAnyAsync<Exception>(() => files.DownloadFilesParallel(new List<(string, string)> { (target, url + "a"), (source, url + "missing") }));
+                await Assert.ThrowsAnyAsync<Exception>(() => files.DownloadFilesParallel(new List<(string, string)> { (target, url + "a/1"), (source, url + "missing/1") }));
                 Assert.Equal("old", File.ReadAllText(target));
 
                 // A read-only local copy is replaced by the stored file.
-                await files.DownloadFilesParallel(new List<(string, string)> { (target, url + "a") });
+                await files.DownloadFilesParallel(new List<(string, string)> { (target, url + "a/1") });
                 Assert.Equal("part", File.ReadAllText(target));
             }
             finally
             {
-                listener.Close();
                 files.Dispose();
                 Directory.Delete(dir, true);
             }

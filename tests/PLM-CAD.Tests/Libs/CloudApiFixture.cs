@@ -2,6 +2,7 @@ using System;
 using CloudApi;
 using Cynovia.APIGateway;
 using Cynovia.GraphQl.Client;
+using Cynovia.PlmApi.Client;
 
 namespace PLM_CAD.Tests.Libs
 {
@@ -30,6 +31,15 @@ namespace PLM_CAD.Tests.Libs
         {
             var client = new GatewayClient();
             client.Initialize(Server.BaseUrl + "graphql/preview", token, Core(token));
+            return client;
+        }
+
+        /// <summary>The REST client signed in as the login does it: the token with its expiry, then the address.</summary>
+        public PlmApiClient PlmApi(DateTime expiry, string token = "admin")
+        {
+            var client = new PlmApiClient();
+            client.OpenWithToken(token, expiry, out _);
+            client.Initialize(Server.BaseUrl, token);
             return client;
         }
 

@@ -23,19 +23,10 @@ namespace PLM_CAD.Tests.Libs
 
         public PlmApiClientTests(CloudApiFixture cloud) => this.cloud = cloud;
 
-        /// <summary>Signed in as the login does it: the token with its expiry, then the address.</summary>
-        private PlmApiClient SignIn(DateTime expiry, string token = "admin")
-        {
-            var client = new PlmApiClient();
-            client.OpenWithToken(token, expiry, out _);
-            client.Initialize(cloud.Server.BaseUrl, token);
-            return client;
-        }
-
         [Fact]
         public async Task UploadsAnImageAndADocumentThatAComponentThenLinks()
         {
-            var client = SignIn(DateTime.UtcNow.AddHours(1));
+            var client = cloud.PlmApi(DateTime.UtcNow.AddHours(1));
             string image = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png"), document = Path.ChangeExtension(image, ".sldprt");
             File.WriteAllBytes(image, new byte[] { 137, 80, 78, 71, 13, 10 });
             File.WriteAllText(document, "part");
@@ -70,7 +61,7 @@ namespace PLM_CAD.Tests.Libs
         [Fact]
         public async Task ValidatesANextRevisionAndPostsAnalytics()
         {
-            var client = SignIn(DateTime.UtcNow.AddHours(1));
+            var client = cloud.PlmApi(DateTime.UtcNow.AddHours(1));
             var part = (await cloud.Gateway().PullPartNumber(new CreateComponentInput { name = "Axle", category = "910", revision = "C", status = StatusInput.PRODUCTION })).Data.createComponent;
             async Task<ValidateRevisionData> Check(string revision) => (await client.ConsumeEndPointAsync<ValidateRevisionResponse>(
                 EndPoints_e.v1ValidateRevision, null, null, new ValidateRevisionInput { _id = part.id, revision = revision, status = "PRODUCTION" })).data;
@@ -89,8 +80,8 @@ namespace PLM_CAD.Tests.Libs
         [Fact]
         public void RefusesAnExpiredOrMissingSessionBeforeSending()
         {
-            var expired = SignIn(DateTime.UtcNow.AddMinutes(-1));
-            var missing = SignIn(DateTime.UtcNow.AddHours(1), "");
+            var expired = cloud.PlmApi(DateTime.UtcNow.AddMinutes(-1));
+            var missing = cloud.PlmApi(DateTime.UtcNow.AddHours(1), "");
 
             Assert.Equal("Session has expired.", Assert.Throws<Exception>(() => expired.ConsumeEndPoint<ImagesResponse>(EndPoints_e.v1Images, null, null, null, out _)).Message);
             Assert.Equal("Access Token is empty.", Assert.Throws<Exception>(() => missing.ConsumeEndPoint<ImagesResponse>(EndPoints_e.v1Images, null, null, null, out _)).Message);
