@@ -11,8 +11,8 @@ using Newtonsoft.Json.Linq;
 namespace CloudApi
 {
     /// <summary>
-    /// The service's data: one company and library, the users (one per token), components, families,
-    /// change orders, releases, variant groups, PDM files, uploads, images, documents and analytics.
+    /// The service's data: one company and library, the users (one per token), components (with their
+    /// change orders), families, releases, variant groups, PDM files, uploads, images, documents and analytics.
     /// Components are kept in the core API's shape; the gateway gets a flat view of them.
     /// </summary>
     public class Store
@@ -27,7 +27,7 @@ namespace CloudApi
         public readonly object Gate = new object();
         public readonly JObject Company, Library;
         public readonly Dictionary<string, JObject> Users = new Dictionary<string, JObject>();
-        public readonly List<JObject> Components = new List<JObject>(), Families = new List<JObject>(), ChangeOrders = new List<JObject>(),
+        public readonly List<JObject> Components = new List<JObject>(), Families = new List<JObject>(),
             Releases = new List<JObject>(), Groups = new List<JObject>(), PdmFiles = new List<JObject>(), Analytics = new List<JObject>();
         public readonly Dictionary<string, JObject> Uploads = new Dictionary<string, JObject>(), Documents = new Dictionary<string, JObject>();
         /// <summary>File contents: uploads by key, PDM files by "pdmId/revision", images and documents by id.</summary>
@@ -270,7 +270,6 @@ namespace CloudApi
                 ["components"] = new JArray(comps.Select(c => new JObject { ["id"] = c["id"] }))
             };
             foreach (var c in comps) ((JArray)c["changeOrders"]).Add(order.DeepClone());
-            ChangeOrders.Add(order);
             return order;
         }
 

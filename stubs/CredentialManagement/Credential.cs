@@ -1,7 +1,7 @@
 // Stand-in for the CredentialManagement library (Credential, PersistanceType), which is not served here.
 // It is not the real library: only the members this repo calls, written from those callers. The
 // Windows credential vault belongs to the host, so this keeps its own per-user store: a file in the
-// user's application-data folder, encrypted for the current user, and memory for session entries.
+// user's application-data folder, encrypted for the current user.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,11 +12,10 @@ using System.Text;
 namespace CredentialManagement
 {
     /// <summary>
-    /// Session entries last as long as this process; LocalComputer entries are kept on disk.
+    /// Entries are kept on disk.
     /// </summary>
     public enum PersistanceType
     {
-        Session,
         LocalComputer
     }
 
@@ -26,7 +25,6 @@ namespace CredentialManagement
     public class Credential
     {
         private static readonly string StorePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "CredentialManagement", "credentials.dat");
-        private static readonly Dictionary<string, string[]> SessionStore = new Dictionary<string, string[]>();
         private static readonly object StoreLock = new object();
 
         public string Target { get; set; }
@@ -41,7 +39,7 @@ namespace CredentialManagement
         {
             lock (StoreLock)
             {
-                if (!SessionStore.TryGetValue(Target, out var entry) && !ReadFile().TryGetValue(Target, out entry))
+                if (!ReadFile().TryGetValue(Target, out var entry))
                     return false;
                 Username = entry[0];
                 Password = entry[1];
@@ -56,15 +54,8 @@ namespace CredentialManagement
         {
             lock (StoreLock)
             {
-                Remove();
-                var entry = new[] { Username ?? "", Password ?? "" };
-                if (PersistanceType == PersistanceType.Session)
-                {
-                    SessionStore[Target] = entry;
-                    return true;
-                }
                 var store = ReadFile();
-                store[Target] = entry;
+                store[Target] = new[] { Username ?? "", Password ?? "" };
                 WriteFile(store);
                 return true;
             }
@@ -76,17 +67,13 @@ namespace CredentialManagement
         public bool Delete()
         {
             lock (StoreLock)
-                return Remove();
-        }
-
-        private bool Remove()
-        {
-            var removed = SessionStore.Remove(Target);
-            var store = ReadFile();
-            if (!store.Remove(Target))
-                return removed;
-            WriteFile(store);
-            return true;
+            {
+                var store = ReadFile();
+                if (!store.Remove(Target))
+                    return false;
+                WriteFile(store);
+                return true;
+            }
         }
 
         /// <summary>

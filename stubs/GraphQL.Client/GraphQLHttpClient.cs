@@ -13,25 +13,10 @@ namespace GraphQL.Client.Http
         public Uri EndPoint { get; set; }
     }
 
-    /// <summary>The reply had an HTTP status other than success and no GraphQL body.</summary>
-    public class GraphQLHttpRequestException : HttpRequestException
-    {
-        public GraphQLHttpRequestException(System.Net.HttpStatusCode statusCode, string content)
-            : base($"The HTTP request failed with status code {statusCode}: {content}")
-        {
-            StatusCode = statusCode;
-            Content = content;
-        }
-
-        public System.Net.HttpStatusCode StatusCode { get; }
-
-        public string Content { get; }
-    }
-
     /// <summary>
     /// Posts each request as JSON to the endpoint and reads data and errors from the reply.
     /// </summary>
-    public class GraphQLHttpClient : IDisposable
+    public class GraphQLHttpClient
     {
         private readonly GraphQLHttpClientOptions options;
         private readonly NewtonsoftJsonSerializer serializer;
@@ -66,13 +51,11 @@ namespace GraphQL.Client.Http
 
                 if (!reply.IsSuccessStatusCode && response?.Errors == null)
                 {
-                    throw new GraphQLHttpRequestException(reply.StatusCode, content);
+                    throw new HttpRequestException($"The HTTP request failed with status code {reply.StatusCode}: {content}");
                 }
 
                 return response;
             }
         }
-
-        public void Dispose() => HttpClient.Dispose();
     }
 }

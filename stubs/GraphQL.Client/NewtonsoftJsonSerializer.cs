@@ -7,15 +7,15 @@ namespace GraphQL.Client.Serializer.Newtonsoft
     /// <summary>Writes requests and reads replies with the settings the caller gives.</summary>
     public class NewtonsoftJsonSerializer
     {
+        private readonly JsonSerializerSettings settings;
+
         public NewtonsoftJsonSerializer(JsonSerializerSettings settings)
         {
-            Settings = settings ?? new JsonSerializerSettings();
+            this.settings = settings;
         }
 
-        public JsonSerializerSettings Settings { get; }
+        public string Serialize(object value) => JsonConvert.SerializeObject(value, settings);
 
-        public string Serialize(object value) => JsonConvert.SerializeObject(value, Settings);
-
-        public T Deserialize<T>(string json) => JsonConvert.DeserializeObject<T>(json, Settings);
+        public T Deserialize<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
     }
 }

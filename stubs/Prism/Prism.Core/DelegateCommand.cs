@@ -60,7 +60,6 @@ namespace Prism.Commands
         }
 
         public void Execute() => executeMethod();
-        public bool CanExecute() => canExecuteMethod();
 
         public DelegateCommand ObservesProperty<T>(Expression<Func<T>> propertyExpression)
         {
@@ -68,7 +67,7 @@ namespace Prism.Commands
             return this;
         }
 
-        protected override bool CanExecuteParameter(object parameter) => CanExecute();
+        protected override bool CanExecuteParameter(object parameter) => canExecuteMethod();
         protected override void ExecuteParameter(object parameter) => Execute();
     }
 
@@ -89,9 +88,8 @@ namespace Prism.Commands
         }
 
         public void Execute(T parameter) => executeMethod(parameter);
-        public bool CanExecute(T parameter) => canExecuteMethod(parameter);
 
-        protected override bool CanExecuteParameter(object parameter) => CanExecute((T)parameter);
+        protected override bool CanExecuteParameter(object parameter) => canExecuteMethod((T)parameter);
         protected override void ExecuteParameter(object parameter) => Execute((T)parameter);
     }
 }

@@ -33,9 +33,6 @@ namespace Prism.Regions
 
     public class NavigationContext
     {
-        public NavigationContext(Uri uri) { Uri = uri; }
-
-        public Uri Uri { get; }
     }
 
     /// <summary>
@@ -111,7 +108,7 @@ namespace Prism.Regions
         {
             if (!regions.TryGetValue(regionName, out var region))
                 return;
-            var context = new NavigationContext(source);
+            var context = new NavigationContext();
             var viewName = source.OriginalString.Split('?')[0];
             var view = region.Views.FirstOrDefault(v => v.GetType().Name == viewName && (NavigationAware(v)?.IsNavigationTarget(context) ?? true));
             if (view == null && container.IsRegistered(typeof(object), viewName))

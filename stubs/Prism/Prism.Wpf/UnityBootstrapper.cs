@@ -17,21 +17,17 @@ namespace Prism.Unity
     /// </summary>
     public abstract class UnityBootstrapper
     {
-        private readonly List<IModule> modules = new List<IModule>();
-
         public IUnityContainer Container { get; protected set; }
 
         protected DependencyObject Shell { get; set; }
-
-        protected IModuleCatalog ModuleCatalog { get; set; }
 
         public void Run()
         {
             Container = new UnityContainer();
             ConfigureContainer();
-            ModuleCatalog = CreateModuleCatalog();
+            var modules = new List<IModule>();
             var registry = new UnityContainerExtension(Container);
-            foreach (var type in ModuleCatalog.Modules)
+            foreach (var type in CreateModuleCatalog().Modules)
             {
                 var module = (IModule)Container.Resolve(type);
                 modules.Add(module);
@@ -40,7 +36,9 @@ namespace Prism.Unity
             Shell = CreateShell();
             if (Shell != null)
                 InitializeShell();
-            InitializeModules();
+            // Each module, in catalog order, is told that every module has registered its types.
+            foreach (var module in modules)
+                module.OnInitialized(registry);
         }
 
         protected abstract DependencyObject CreateShell();
@@ -66,16 +64,6 @@ namespace Prism.Unity
         /// </summary>
         protected virtual void InitializeShell()
         {
-        }
-
-        /// <summary>
-        /// Tells each module, in catalog order, that every module has registered its types.
-        /// </summary>
-        protected virtual void InitializeModules()
-        {
-            var provider = new UnityContainerExtension(Container);
-            foreach (var module in modules)
-                module.OnInitialized(provider);
         }
     }
 
